@@ -1,0 +1,48 @@
+[System.Serializable]
+public class TextToTexCtl
+{
+    [System.NonSerialized]
+    public static object isShowView;
+
+    [System.NonSerialized]
+    public static object isSetTextToTex;
+
+    [System.NonSerialized]
+    public static object isSetTextToTex2;
+
+    [System.NonSerialized]
+    public static UnityEngine.Rect oldRect;
+
+    /// <summary>
+    /// Toggles the text view. Any open drawing view is closed first, pushing the 3D part texture
+    /// back only when the 3D view was showing, so the two views are never open together.
+    /// </summary>
+    public static void showView()
+    {
+        if (Boo.Lang.Runtime.RuntimeServices.ToBool(DrawTexCtl.isShowView))
+        {
+            if (Boo.Lang.Runtime.RuntimeServices.ToBool(DrawTexCtl.isShow3DView))
+            {
+                DrawTexCtl.setUVTextureToPart();
+            }
+            DrawTexCtl.isShowView = false;
+            DrawTexCtl.isShow3DView = false;
+            DrawTexCtl.isDrawing = false;
+            DrawTexCtl.isShowView = false;
+            DrawTexCtl.setPartTextureToUV();
+        }
+        if (Boo.Lang.Runtime.RuntimeServices.ToBool(isShowView))
+        {
+            // Leaving the text view flags that the text must be applied to the texture, then shows
+            // the model again.
+            TextToTexCtl.isSetTextToTex = true;
+            TextToTexCtl.isShowView = false;
+            ModelAssets.showModel();
+        }
+        else
+        {
+            TextToTexCtl.isShowView = true;
+            ModelAssets.hideModel();
+        }
+    }
+}
