@@ -95,14 +95,14 @@ public class UniWebViewShow : MonoBehaviour {
 
 			if(tempIsModel==false){
 				_modelCtl.loadModel("hero","UV",
-				                   "http://203.0.113.10:8080/Server4mobile/model/android/"+message.args["modelName"]+"/model.unity3d"
+				                   ValnorixInfo.modelUrl + "/android/"+message.args["modelName"]+"/model.unity3d"
 				                    ,int.Parse(message.args["version"])
 				                    );
 			
 				tempIsModel=true;
 			}else{
 				_modelCtl.loadModel("hero","UV",
-				                    "http://203.0.113.10:8080/Server4mobile/model/android/wanshe/model.unity3d"
+				                    ValnorixInfo.modelUrl + "/android/wanshe/model.unity3d"
 				                    ,30
 				                    );
 				tempIsModel=false;

@@ -332,7 +332,7 @@ public class DoShare : MonoBehaviour
                     openId= authInfo ["uid"].ToString ();
                 }
 
-				jsonData = NetUtilC.doGetXml (ValnorixInfoC.qqLoginInfo + "?openId=" + openId + "&nickname=" + nickName + "&sex=" + sex + "&headimgurl=" +MathUtil.Escape(headImgUrl));
+				jsonData = NetUtil.doGetXml(ValnorixInfo.qqLoginInfo + "?openId=" + openId + "&nickname=" + nickName + "&sex=" + sex + "&headimgurl=" +MathUtil.Escape(headImgUrl));
             }
             else if (type == PlatformType.WeChat)
             {
@@ -342,7 +342,7 @@ public class DoShare : MonoBehaviour
                 openId = data["unionid"].ToString();
                 sex = data["sex"].ToString();
 
-				jsonData = NetUtilC.doGetXml (ValnorixInfoC.wxLoginInfo + "?unionId=" + openId + "&nickname=" + nickName + "&sex=" + sex + "&headimgurl=" + MathUtil.Escape(headImgUrl));            }
+				jsonData = NetUtil.doGetXml(ValnorixInfo.wxLoginInfo + "?unionId=" + openId + "&nickname=" + nickName + "&sex=" + sex + "&headimgurl=" + MathUtil.Escape(headImgUrl));            }
             else if (type == PlatformType.SinaWeibo)
             {
                 print("type == sinaWeiBo ");
@@ -372,7 +372,7 @@ public class DoShare : MonoBehaviour
                     openId = authInfo ["userID"].ToString ();
                 }
 
-                jsonData = NetUtilC.doGetXml(ValnorixInfoC.wbLoginInfo + "?openId=" + openId + "&nickname=" + nickName + "&sex=" + sex + "&headimgurl=" + MathUtil.Escape(headImgUrl));            }
+                jsonData = NetUtil.doGetXml(ValnorixInfo.wbLoginInfo + "?openId=" + openId + "&nickname=" + nickName + "&sex=" + sex + "&headimgurl=" + MathUtil.Escape(headImgUrl));            }
 
             print("nickName=" + nickName);
             print("headImgUrl=" + headImgUrl);

@@ -4,7 +4,7 @@ using System.Net;
 using System.Text;
 using UnityEngine;
 
-public class NetUtilC
+public class NetUtil
 {
     /// <summary>
     /// Fetches a URL with GET and returns the body decoded as UTF-8, whatever charset the server
@@ -43,6 +43,29 @@ public class NetUtilC
             {
                 reader.Close();
             }
+        }
+    }
+    /// <summary>
+    /// Fetches a URL with GET into a local file, creating its folders; fails as doGetXml does.
+    /// </summary>
+    public static void doGetFile(string url, string localPath)
+    {
+        try
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Proxy = null;
+            using (WebResponse response = request.GetResponse())
+            using (Stream stream = response.GetResponseStream())
+            using (MemoryStream data = new MemoryStream())
+            {
+                stream.CopyTo(data);
+                FileUtil.write(localPath, data.ToArray());
+            }
+        }
+        catch (Exception e)
+        {
+            Debug.Log(e);
+            throw new Exception("网络异常");
         }
     }
 }
