@@ -1174,6 +1174,7 @@ public class Model2DAssets
     /// </summary>
     public static bool cacheCheck(string path, string fileName)
     {
+        Directory.CreateDirectory(path);
         var filelist = Directory.GetFiles(path);
         for (var i = 0; i < filelist.Length; i++)
         {
@@ -1201,6 +1202,7 @@ public class Model2DAssets
 
     public static void clearAllModel()
     {
+        Directory.CreateDirectory(Application.persistentDataPath + "/cache/model/");
         var filelist = Directory.GetFiles(Application.persistentDataPath + "/cache/model/");
         for (var i = 0; i < filelist.Length; i++)
         {
@@ -1356,6 +1358,14 @@ public class Model2DAssets
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// 是否有多个印花面(左右脚、正反面), 有则显示当前面的标签
+    /// </summary>
+    public static bool isDouble()
+    {
+        return imageSettingList != null && imageSettingList.Count > 1;
     }
 
     public static string getImgTagText(ProductPic @object)

@@ -15,6 +15,7 @@ public class TypeAssets
     /// </summary>
     public static bool cacheCheck(string path, string fileName)
     {
+        Directory.CreateDirectory(path);
         string[] files = Directory.GetFiles(path);
         for (int index = 0; index < files.Length; index++)
             if (files[index].Split("/"[0])[((System.Array)files[index].Split("/"[0])).Length - 1].Equals(fileName))
