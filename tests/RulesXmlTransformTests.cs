@@ -119,17 +119,17 @@ public class RulesXmlTransformTests
                 {
                     HttpListenerContext c = listener.GetContext();
                     string path = c.Request.Url.AbsolutePath;
-                    c.Response.StatusCode = path == "/missing" ? 404 : 200;
-                    c.Response.ContentLength64 = path == "/missing" ? 0 : body.Length;
                     if (path == "/missing")
-                        c.Response.Close();
-                    else
                     {
-                        // "/cut" breaks the connection after part of the body.
-                        c.Response.OutputStream.Write(body, 0, path == "/cut" ? 1000 : body.Length);
-                        c.Response.OutputStream.Flush();
-                        if (path == "/cut") c.Response.Abort(); else c.Response.Close();
+                        c.Response.StatusCode = 404;
+                        c.Response.Close();
+                        continue;
                     }
+                    // "/cut" breaks the connection after part of the body.
+                    c.Response.ContentLength64 = body.Length;
+                    c.Response.OutputStream.Write(body, 0, path == "/cut" ? 1000 : body.Length);
+                    c.Response.OutputStream.Flush();
+                    if (path == "/cut") c.Response.Abort(); else c.Response.Close();
                 }
                 catch (Exception) { }
             }

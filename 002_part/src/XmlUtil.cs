@@ -14,7 +14,7 @@ public class XmlUtil
 	/// </summary>
 	public static string skipBOM(string str)
 	{
-		if (str != null && str.StartsWith("\uFEFF"))
+		if (str != null && str.Length > 0 && str[0] == '\uFEFF')
 			return str.Substring(1);
 		return str;
 	}
