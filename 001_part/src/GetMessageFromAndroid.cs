@@ -113,8 +113,8 @@ public class GetMessageFromAndroid : MonoBehaviour {
         {
             int index = codedContent.IndexOf("@valnorix@");
 
-            int count = int.Parse(codedContent.Substring(index + 5, 3));
-            string tempStrs = codedContent.Substring(index + 8, count);
+            int count = int.Parse(codedContent.Substring(index + 10, 3));
+            string tempStrs = codedContent.Substring(index + 13, count);
             byte[] outputb = System.Convert.FromBase64String(tempStrs);
             string orgStr = System.Text.Encoding.Default.GetString(outputb);
             Debug.Log("u3d 获取后解密的明文:" + orgStr);

@@ -123,7 +123,7 @@ public class ProductWebViewShow : MonoBehaviour
 				}
 				ZipUtil.unZipFile (zipUrl, Application.persistentDataPath);
 				File.Delete (zipUrl);
-				UpdateUtil.updateLocalVersion (XmlUtil.skipBOM (wwwInfo.text));
+				UpdateUtil.updateLocalVersion (XmlUtil.skipBOM (File.ReadAllText (Application.persistentDataPath + "/info/info.xml")));
 				Debug.Log ("web版本更新完毕");
 				isforceFirstStart = true;
 				

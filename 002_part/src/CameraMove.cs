@@ -24,7 +24,7 @@ public class CameraMove : MonoBehaviour
 
 	/// <summary>
 	/// Reads the product's definition XML, then hands Model2DCtl the bundle and info URLs of the
-	/// same product (model name = productId); Model2DCtl.load clears isLoading, a failed read here.
+	/// same product (model name = productId). Model2DCtl.load clears isLoading; a failed read clears it here.
 	/// </summary>
 	public IEnumerator loadModel(string productId, string workId, string categoryType)
 	{

@@ -1043,6 +1043,7 @@ public class Model2DAssets
                 {
                     picInfo.uvX = tempSpr.textureRect.x / 800.0f;
                     picInfo.uvY = tempSpr.textureRect.y / 800.0f;
+                    picInfo.scale = 1;
                     if (picInfo.pic.width != 0)
                     {
                         if (picInfo.pic.width < picInfo.pic.height)

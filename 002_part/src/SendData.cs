@@ -512,7 +512,7 @@ public class SendData : MonoBehaviour{
 								picid = picInfoTmp.picId;
 								if(picid.Equals("fromUser")){
 									texTmp = picInfoTmp.pic;
-									picid = getPicId(texTmp,json["userid"].ToString(),picName);
+									picid = getPicId(texTmp,json["userid"].ToString(),picInfoTmp.picName);
 								}
 								form.AddField("imageId_"+(i+1),picid);
 								UnityEngine.Debug.Log("picid="+picid);
@@ -540,6 +540,7 @@ public class SendData : MonoBehaviour{
 								picInfoTmp  = tempObj.chartletTexArr[m] as PicInfo;
 								if(picInfoTmp.isEmpty != booleanTrue){
 									picid = picInfoTmp.picId;
+									if(picid.Equals("fromUser"))	picid = getPicId(picInfoTmp.pic,json["userid"].ToString(),picInfoTmp.picName);
 									piccount++;
 									form.AddField("imageId_"+piccount,picid);
 									UnityEngine.Debug.Log("picid="+picid);

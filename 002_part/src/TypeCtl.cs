@@ -349,6 +349,14 @@ public class TypeCtl : MonoBehaviour
 				}
 				Model2DAssets.setLinkTex (product3Object);
 				Model2DAssets.setObject3PicInfo (product3Object, pic);
+			} else if (Model2DAssets.product.Category.Equals(CategoryType.JEANS)) {
+				// Jeans keep each saved picture in an entry of their own, shown at the object's layerIndex.
+				PicInfo picInfo = new PicInfo(picId, picName);
+				product3Object.chartletTexArr.Add(picInfo);
+				product3Object.layerIndex = product3Object.chartletTexArr.Count - 1;
+				if (pic != null)
+					picInfo.setPic(pic);
+				Model2DAssets.setObject3PicInfo (product3Object, pic);
 			} else {
 				int chartletTexIndex = Model2DAssets.getChartletTexIndex (product3Object);
 				//设置槽值
