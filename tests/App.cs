@@ -13,12 +13,13 @@ public sealed class App : IDisposable
     readonly StringWriter log = new StringWriter();
     readonly TextWriter stdout = Console.Out;
 
+    /// <summary>ValnorixInfo builds its URLs once from VALNORIX_SERVER: set before any test runs.</summary>
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void PointAtServer() { Environment.SetEnvironmentVariable("VALNORIX_SERVER", Server.BaseUrl); }
+
     /// <summary>A new scene, started until its first page is loaded.</summary>
     public App()
     {
-        // ValnorixInfo builds its URLs once from VALNORIX_SERVER: built again for this server.
-        Environment.SetEnvironmentVariable("VALNORIX_SERVER", Server.BaseUrl);
-        typeof(ValnorixInfo).TypeInitializer.Invoke(null, null);
         Console.SetOut(TextWriter.Synchronized(log));
         Player.BuildScene(Package, Data);
         Assert.True(WaitFor("app版本号:"));

@@ -1,6 +1,5 @@
 // Jobs 15-17: native actions, page navigation, clearing the cache; the start's other branches (no
 // server, a new apkVersion) and the back button.
-using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -95,15 +94,18 @@ public class NavigationTests
         {
             TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
             closed.Start();
-            Environment.SetEnvironmentVariable("VALNORIX_SERVER", "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port);
+            string updateUrl = ValnorixInfo.updateUrl, data = app.Data + "/offline";
+            ValnorixInfo.updateUrl = "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port + "/update";
             closed.Stop();
-            typeof(ValnorixInfo).TypeInitializer.Invoke(null, null);
-            string data = app.Data + "/offline"; Console.Error.WriteLine("DBG " + ValnorixInfo.updateUrl + " " + Environment.GetEnvironmentVariable("VALNORIX_SERVER"));
-            app.Clear();
-            Player.BuildScene(App.Package, data);
-            Assert.True(app.WaitFor("ProductWebView Load file://" + data + "/web/index.html"), app.Log);
-            Assert.True(File.Exists(data + "/web/index.html"));
-            Assert.DoesNotContain("guide", app.Log);
+            try
+            {
+                app.Clear();
+                Player.BuildScene(App.Package, data);
+                Assert.True(app.WaitFor("ProductWebView Load file://" + data + "/web/index.html"));
+                Assert.True(File.Exists(data + "/web/index.html"));
+                Assert.DoesNotContain("guide", app.Log);
+            }
+            finally { ValnorixInfo.updateUrl = updateUrl; }
         }
     }
 
