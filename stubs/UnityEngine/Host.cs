@@ -63,7 +63,7 @@ namespace UnityEngine
             inFrame = atEndOfFrame = false;
         }
 
-        /// <summary>Frames for that long (wall clock), a few ms apart; stops early when the app quits.</summary>
+        /// <summary>Frames for that long (wall clock), about 16 ms apart; stops early when the app quits.</summary>
         public static void Run(float seconds) { RunUntil(() => false, seconds); }
 
         /// <summary>Frames until done() holds (true) or the time is up (false).</summary>
@@ -74,7 +74,7 @@ namespace UnityEngine
             {
                 if (quit || w.Elapsed.TotalSeconds >= timeoutSeconds) return false;
                 Frame();
-                Thread.Sleep(5);
+                Thread.Sleep(16); // about 60 frames a second, as on the phone
             }
             return true;
         }
