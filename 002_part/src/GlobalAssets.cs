@@ -53,8 +53,7 @@ public class GlobalAssets
 					}
 					bytes = data.ToArray();
 				}
-				Directory.CreateDirectory(Path.GetDirectoryName(path));
-				File.WriteAllBytes(path, bytes);
+				FileUtil.write(path, bytes);
 				progress = 1;
 			}
 			catch (WebException e)
