@@ -1,7 +1,6 @@
 // Stands in for the shop's server (updates, products, uploads, works, cart, avatars, social logins)
 // on 127.0.0.1: GETs are answered from its data folder, what is posted is kept in memory.
 using System;
-using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Globalization;
@@ -243,37 +242,12 @@ public class StubServer
     /// <summary>A w×h PNG of one RGBA colour.</summary>
     static byte[] Png(int w, int h, byte[] rgba)
     {
-        byte[] raw = new byte[(w * 4 + 1) * h];
-        for (int i = 0; i < raw.Length; i++)
-            raw[i] = i % (w * 4 + 1) == 0 ? (byte)0 : rgba[(i % (w * 4 + 1) - 1) % 4];
-        MemoryStream z = new MemoryStream(), o = new MemoryStream();
-        using (ZLibStream d = new ZLibStream(z, CompressionLevel.Optimal, true)) d.Write(raw);
-        o.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-        byte[] hdr = new byte[13];
-        BinaryPrimitives.WriteInt32BigEndian(hdr, w);
-        BinaryPrimitives.WriteInt32BigEndian(hdr.AsSpan(4), h);
-        hdr[8] = 8;
-        hdr[9] = 6;
-        Chunk(o, "IHDR", hdr);
-        Chunk(o, "IDAT", z.ToArray());
-        Chunk(o, "IEND", new byte[0]);
+        byte[] pixels = new byte[w * h * 4];
+        for (int i = 0; i < pixels.Length; i++)
+            pixels[i] = rgba[i % 4];
+        MemoryStream o = new MemoryStream();
+        new StbImageWriteSharp.ImageWriter().WritePng(pixels, w, h, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, o);
         return o.ToArray();
-    }
-
-    static void Chunk(Stream o, string type, byte[] data)
-    {
-        byte[] b = new byte[data.Length + 12];
-        BinaryPrimitives.WriteInt32BigEndian(b, data.Length);
-        Encoding.ASCII.GetBytes(type, 0, 4, b, 4);
-        data.CopyTo(b, 8);
-        uint crc = ~0u;
-        for (int i = 4; i < b.Length - 4; i++)
-        {
-            crc ^= b[i];
-            for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ (0xEDB88320u & (0u - (crc & 1)));
-        }
-        BinaryPrimitives.WriteUInt32BigEndian(b.AsSpan(b.Length - 4), ~crc);
-        o.Write(b);
     }
 
     /// <summary>The XML answer SendData parses: response/code, message and ReturnClientStr.</summary>
