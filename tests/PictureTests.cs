@@ -101,6 +101,24 @@ public class PictureTests
     }
 
     [Fact]
+    public void JeansTakeEachIosPictureInANewEntry()
+    {
+        using (App app = new App())
+        {
+            app.Open("JEANS1", CategoryType.JEANS);
+            for (int i = 0; i < 2; i++)
+            {
+                app.Do("web CtlWebView uniwebview://callPhotoActivity");
+                app.Do("send \"Main Camera\" doneTakeIosPic " + System.Convert.ToBase64String(new Texture2D(300, 200).EncodeToPNG()));
+                Assert.True(Host.RunUntil(() => Equals(TypeCtl.isLoading, false), 10));
+            }
+            ProductPic o = Model2DAssets.getType3Object();
+            Assert.Equal((2, 1, 300, 0.2f), (o.chartletTexArr.Count, o.layerIndex, Entry(1).pic.width, Entry(1).scale));
+            Assert.NotEqual(Entry(0).picName, Entry(1).picName);
+        }
+    }
+
+    [Fact]
     public void ShoesAskBeforeTakingSeveralPictures()
     {
         using (App app = new App())

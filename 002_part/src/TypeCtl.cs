@@ -72,7 +72,6 @@ public class TypeCtl : MonoBehaviour
     //加载主图2d
 	public virtual IEnumerator loadTexture2D (string picId, string url, string picName)
 	{
-        bool self = true;
 	    isLoading = true;
         yield return 1;
 		Texture2D pic = TypeAssets.loadTextrueFromCache (url, picName);
@@ -124,6 +123,52 @@ public class TypeCtl : MonoBehaviour
 					_model2DCtl.setUVScaleDefault (product3Object);
 				}
             } else if (Model2DAssets.product.Category.Equals(CategoryType.JEANS)) {
+                setJeansPic(product3Object, picId, picName, pic);
+           } else {
+				//设置槽值
+                int chartletTexIndex = Model2DAssets.getChartletTexIndex (product3Object);
+                product3Object.picId = picId;
+                product3Object.picName = picName;
+				// The slot index may equal or run past the list length; growing the list by one or
+				// two nulls makes the index writable below. With more than two missing, the later
+				// index write would throw.
+				if (chartletTexIndex == Model2DAssets.chartletTexArr.Count) {
+					Model2DAssets.chartletTexArr.Add (null);
+				} else if (chartletTexIndex > Model2DAssets.chartletTexArr.Count) {
+					Model2DAssets.chartletTexArr.Add (null);
+					Model2DAssets.chartletTexArr.Add (null);
+				} else if (Model2DAssets.chartletTexArr[chartletTexIndex] != null) {
+                    Model2DAssets.chartletTexArr[chartletTexIndex] = null;
+					Resources.UnloadUnusedAssets ();
+				}
+                if (pic != null)
+				    if(!picId.Equals("fromUser"))
+					    Model2DAssets.chartletTexArr [chartletTexIndex] = pic;
+				     else{
+				         pic = DrawTexCtl.reSizePic(pic);
+                         Model2DAssets.chartletTexArr[chartletTexIndex] = pic;
+                    }
+				   
+
+				if (Model2DAssets.product.Category.Equals(CategoryType.SHOE))
+					Model2DAssets.setAllObject3PicInfo (pic, picId);
+				else
+					Model2DAssets.setObject3PicInfo (product3Object, pic);
+
+                if (Model2DAssets.product.Category.Equals(CategoryType.PILLOW))
+					_model2DCtl.setUVScaleDefault (product3Object);
+				else
+					_model2DCtl.setAllUVScaleDefault ();
+			}
+		}
+		
+		isLoading = false;
+	}
+
+	// Jeans keep each picture in an entry of the type-3 object's own list, shown at its layerIndex.
+	public virtual void setJeansPic (ProductPic product3Object, string picId, string picName, Texture2D pic)
+	{
+        bool self = true;
                 PicInfo picInfo = new PicInfo(picId, picName);
                 int jeansChartletTexIndex = 0;
                 jeansChartletTexIndex = product3Object.chartletTexArr.Count;
@@ -166,45 +211,6 @@ public class TypeCtl : MonoBehaviour
 					_model2DCtl.setUVScaleDefault (product3Object);
 			   else
 					_model2DCtl.setAllUVScaleDefault ();
-           } else {
-				//设置槽值
-                int chartletTexIndex = Model2DAssets.getChartletTexIndex (product3Object);
-                product3Object.picId = picId;
-                product3Object.picName = picName;
-				// The slot index may equal or run past the list length; growing the list by one or
-				// two nulls makes the index writable below. With more than two missing, the later
-				// index write would throw.
-				if (chartletTexIndex == Model2DAssets.chartletTexArr.Count) {
-					Model2DAssets.chartletTexArr.Add (null);
-				} else if (chartletTexIndex > Model2DAssets.chartletTexArr.Count) {
-					Model2DAssets.chartletTexArr.Add (null);
-					Model2DAssets.chartletTexArr.Add (null);
-				} else if (Model2DAssets.chartletTexArr[chartletTexIndex] != null) {
-                    Model2DAssets.chartletTexArr[chartletTexIndex] = null;
-					Resources.UnloadUnusedAssets ();
-				}
-                if (pic != null)
-				    if(!picId.Equals("fromUser"))
-					    Model2DAssets.chartletTexArr [chartletTexIndex] = pic;
-				     else{
-				         pic = DrawTexCtl.reSizePic(pic);
-                         Model2DAssets.chartletTexArr[chartletTexIndex] = pic;
-                    }
-				   
-
-				if (Model2DAssets.product.Category.Equals(CategoryType.SHOE))
-					Model2DAssets.setAllObject3PicInfo (pic, picId);
-				else
-					Model2DAssets.setObject3PicInfo (product3Object, pic);
-
-                if (Model2DAssets.product.Category.Equals(CategoryType.PILLOW))
-					_model2DCtl.setUVScaleDefault (product3Object);
-				else
-					_model2DCtl.setAllUVScaleDefault ();
-			}
-		}
-		
-		isLoading = false;
 	}
 
 	public virtual void setTexture2DPicForIos (Texture2D tex)
@@ -246,6 +252,8 @@ public class TypeCtl : MonoBehaviour
 					Model2DAssets.setObject3PicInfo (product3Object,tex);
 					_model2DCtl.setUVScaleDefault (product3Object);
 				}
+			} else if (Model2DAssets.product.Category.Equals(CategoryType.JEANS)) {
+				setJeansPic (product3Object, "fromUser", Guid.NewGuid() + ".png", tex);
 			} else {
 				int chartletTexIndex = Model2DAssets.getChartletTexIndex (product3Object);
                 product3Object.picId = "fromUser";
