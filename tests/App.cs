@@ -42,6 +42,16 @@ public sealed class App : IDisposable
         Assert.True(Host.RunUntil(() => Equals(Model2DAssets.is2DModel, true) && !CameraMove.isLoading, 20));
     }
 
+    /// <summary>A product of the server stand-in made from another's definition and info, with one change.</summary>
+    public static void Product(string id, string from, string old, string replacement)
+    {
+        foreach (string folder in new[] { "xml", "info" })
+        {
+            string dir = Path.Combine(AppContext.BaseDirectory, "data/Server4mobile/model", folder);
+            File.WriteAllText(Path.Combine(dir, id + ".xml"), File.ReadAllText(Path.Combine(dir, from + ".xml")).Replace(from, id).Replace(old, replacement));
+        }
+    }
+
     public void Dispose()
     {
         Console.SetOut(stdout);

@@ -1,6 +1,6 @@
-// Jobs 5, 6, 7 and 20: colours and materials of a set, layers and sizes, the signature, the update
-// lists; then the rules they rest on. The sample shoe: L1 shows O3 (S003, type 4), O1 (S001), O2
-// (S002), O6 (right signature); L2 shows O1, O2 and O7 (left signature).
+// Jobs 5, 6, 7, 19 and 20: colours and materials of a set, layers and sizes, the signature, the 3D
+// model's loads, the update lists; then the rules they rest on. The sample shoe: L1 shows O3 (S003,
+// type 4), O1 (S001), O2 (S002), O6 (right signature); L2 shows O1, O2 and O7 (left signature).
 using System.Collections;
 using System.Linq;
 using UnityEngine;
@@ -89,6 +89,26 @@ public class DesignTests
             Assert.Equal(5, t.localEulerAngles.z, 3);
             Assert.Equal(0.06, t.localScale.x, 4);
             Assert.Equal(("F002", "C03"), (Obj("L1", "O6").getMaterialId(), Obj("L1", "O6").signColorId));
+        }
+    }
+
+    [Fact]
+    public void ModelLoadsThatFailOrLackTheModelLetTheNextIn()
+    {
+        using (App app = new App())
+        {
+            // Job 19: no model importer here, so the bundle holds no 3D model.
+            ModelCtl model = (ModelCtl)GameObject.Find("Main Camera").GetComponent("ModelCtl");
+            string bundle = App.Server.BaseUrl + "/Server4mobile/model/android/SHOE1/model.unity3d";
+            foreach (string url in new[] { bundle + "x", bundle + "x", bundle, bundle + "x" })
+            {
+                int loads = app.Log.Split("yield完毕").Length;
+                model.loadModel("SHOE1", "uv", url, 1);
+                Assert.True(Host.RunUntil(() => app.Log.Split("yield完毕").Length > loads, 10));
+                app.Do("wait 0.2");
+            }
+            // After a failed one, a 2D product opens.
+            app.Open("SHOE1", CategoryType.SHOE);
         }
     }
 

@@ -84,6 +84,11 @@ public class PictureTests
             // The next picture takes the emptied entry, placed afresh.
             TakePic(app, "next.png", 400, 400);
             Assert.Equal((2, 1, "next.png", 400, 0.2f), (o.chartletTexArr.Count, o.layerIndex, Entry(1).picName, Entry(1).pic.width, Entry(1).scale));
+
+            // Four entries full: the fourth takes the next picture, its name too.
+            foreach (string name in new[] { "c.png", "d.png", "e.png" })
+                TakePic(app, name, 300, 200);
+            Assert.Equal((4, 3, "e.png"), (o.chartletTexArr.Count, o.layerIndex, Entry(3).picName));
         }
     }
 

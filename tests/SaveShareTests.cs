@@ -58,6 +58,8 @@ public class SaveShareTests
             foreach (string shot in new[] { "?counter=0&", "?counter=999&", "?id=" })
                 Assert.Contains("POST /Work/UploadProductShot" + shot, app.Log);
             Assert.Contains("POST /Image/Upload?userid=u1&", app.Log);
+            // Both image settings take the id of the one upload.
+            Assert.DoesNotContain("picid=fromUser", app.Log);
             string id = Model2DAssets.product.workId;
             Assert.Contains("保存成功 获取的workid=" + id, app.Log);
             string work = Get("/Work/Get?id=" + id);
@@ -109,6 +111,11 @@ public class SaveShareTests
             app.Do("web ProductWebView uniwebview://openShare2?picUrl=&workid=77");
             Assert.Contains("url=http://m.valnorix.example/H5/Share/77", app.Log);
             Assert.Equal(3, app.Log.Split("openShareSuccess(" + id + ")").Length - 1);
+            // The picture goes on the platforms' own content too.
+            app.Do("web ProductWebView uniwebview://openShare2?picUrl=http%3A%2F%2Fshop.example%2Fq.png&workid=77");
+            Assert.Contains("imageUrl=http://shop.example/q.png shareType=4 site=", app.Log);
+            app.Do("web ProductWebView uniwebview://openShare3?picUrl=http%3A%2F%2Fshop.example%2Fr.png&url=&content=Look");
+            Assert.Contains("ShareSDK share QZone: comment=Look imageUrl=http://shop.example/r.png shareType=4", app.Log);
         }
     }
 
@@ -119,7 +126,7 @@ public class SaveShareTests
         {
             Directory.CreateDirectory(app.Data + "/sharesdk");
             File.WriteAllText(app.Data + "/sharesdk/profile.json", "{\"QQ\":{\"user\":{\"nickname\":\"Li\",\"gender\":\"m\",\"figureurl_qq_1\":\"\"},\"auth\":{\"userID\":\"Q1\"}},"
-                + "\"WeChat\":{\"user\":{\"nickname\":\"Han\",\"headimgurl\":\"\",\"unionid\":\"W1\",\"sex\":1}},\"SinaWeibo\":{\"user\":{\"name\":\"Wb\"},\"auth\":{\"uid\":\"S1\"}}}");
+                + "\"WeChat\":{\"user\":{\"nickname\":\"Han\",\"headimgurl\":\"\",\"unionid\":\"W1\",\"sex\":1}},\"SinaWeibo\":{\"user\":{\"name\":\"W&b\"},\"auth\":{\"uid\":\"S1\"}}}");
             List<string> ids = new List<string>();
             foreach (string platform in new[] { "qq", "weixin", "weibo", "qq" })
             {
@@ -128,6 +135,8 @@ public class SaveShareTests
                 Assert.True(app.WaitFor("EvaluatingJavaScript call3thLoginSuccess("));
                 Assert.Contains("call3thLoginSuccess(" + Model2DAssets.userId + ")", app.Log);
                 ids.Add(Model2DAssets.userId);
+                if (platform == "weibo")
+                    Assert.Contains("GET /ApiAccount/SinaWeiboLogin?openId=S1&nickname=W%26b&sex=&headimgurl= 200", app.Log);
             }
             Assert.Equal(3, new HashSet<string>(ids).Count);
             Assert.Equal(ids[0], ids[3]);
@@ -169,6 +178,29 @@ public class SaveShareTests
     }
 
     [Fact]
+    public void JeansPicturesOfTwoSettingsAreNumberedOnInTheForm()
+    {
+        App.Product("JEANS2", "JEANS1", "<Object id=\"O2\" type=\"1\" setID=\"S102\"/>\n      <Object id=\"O1\"",
+            "<Object id=\"O2\" type=\"1\" setID=\"S102\"/>\n      <Object id=\"O5\" type=\"3\" setID=\"S110-1\"/>\n      <Object id=\"O1\"");
+        App.Product("JEANS2", "JEANS2", "</frontLayer>", "</frontLayer>\n      <backLayer id=\"L2\"><clipRect x=\"110\" y=\"60\" width=\"300\" height=\"400\"/></backLayer>");
+        using (App app = new App())
+        {
+            Designed(app, "JEANS2", CategoryType.JEANS);
+            app.Do("click rightTex");
+            app.Do("web CtlWebView uniwebview://callPhotoActivity");
+            app.Do("send \"Main Camera\" doneTakePic file://" + app.Data + "/photo.png");
+            Assert.True(Host.RunUntil(() => Equals(TypeCtl.isLoading, false), 10));
+            app.Do("web CtlWebView uniwebview://showPreview?param=");
+            Assert.True(app.WaitFor("previewwork.html"));
+            app.Do("web ProductWebView uniwebview://doSave?dataStr=" + Form);
+            Assert.True(app.WaitFor("doSaveSuccess()"));
+            string work = Get("/Work/Get?id=" + Model2DAssets.product.workId);
+            Assert.Contains("layerId=\"L1\"", work);
+            Assert.Contains("layerId=\"L2\"", work);
+        }
+    }
+
+    [Fact]
     public void AFormWithoutUserIdIsASaveError()
     {
         using (App app = new App())
@@ -188,6 +220,21 @@ public class SaveShareTests
         try
         {
             Designed(app, "SHOE1", CategoryType.SHOE);
+            // The user's picture not uploaded: nothing posted.
+            string upload = ValnorixInfo.uploadImageUrl, work = ValnorixInfo.upDataUrl;
+            ValnorixInfo.uploadImageUrl = App.Server.BaseUrl + "/gone";
+            app.Do("web ProductWebView uniwebview://doSave?dataStr=" + Form);
+            Assert.True(app.WaitFor("EvaluatingJavaScript doSaveError()"));
+            Assert.DoesNotContain("/Work/Submit", app.Log);
+            ValnorixInfo.uploadImageUrl = upload;
+            // The work not posted: nothing shared.
+            ValnorixInfo.upDataUrl = App.Server.BaseUrl + "/gone";
+            app.Do("web ProductWebView uniwebview://openShare?dataStr=" + Form);
+            Assert.True(app.WaitFor("作品上传错误"));
+            Assert.DoesNotContain("openShareClose()", app.Log);
+            Assert.DoesNotContain("ShareSDK share", app.Log);
+            ValnorixInfo.upDataUrl = work;
+            app.Clear();
             ServerAt(App.Server.BaseUrl + "/gone");
             app.Do("web ProductWebView uniwebview://doSave?dataStr=" + Form);
             Assert.True(app.WaitFor("EvaluatingJavaScript doSaveError()"));

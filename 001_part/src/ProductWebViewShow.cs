@@ -131,7 +131,6 @@ public class ProductWebViewShow : MonoBehaviour
 			{
 				Debug.Log (e);
 				_webView.url = "file://" + Application.persistentDataPath + "/error.html";
-				_webView.url = "file://" + Application.persistentDataPath + "/web/index.html";
 				_webView.Load ();
 				yield break;
 			}
@@ -335,7 +334,7 @@ public class ProductWebViewShow : MonoBehaviour
 			string str="{";
 			for(int i=0;i<strs.Length;i++)
 			{
-				string[] s=strs[i].Split('=');
+				string[] s=strs[i].Split(new char[]{'='}, 2);
 				switch(s[0])
 				{
 				   case "sizeID_1":

@@ -395,7 +395,7 @@ public class Model2DCtl : MonoBehaviour
             {               	
                //替换贴图
 				string ssourceLayerId = ppic.getSourceLayerId();
-				
+				tex = null;
 				if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic))
 				{
 					if (ppic.chartletTexArr.Count > 0)
@@ -535,7 +535,7 @@ public class Model2DCtl : MonoBehaviour
 			{
 				string layerId = XmlUtil.getValue(xmlStr, "Root>0>Def>0>ProductShot>0>Item>" + i + ">Layer>0>@id");
 				// Every width, height, scale, x and y must be present and numeric, otherwise
-				// Double.Parse throws and the load stops here.
+				// Double.Parse throws and the load ends with its flags cleared.
 				double width = Double.Parse(XmlUtil.getValue(xmlStr, "Root>0>Def>0>ProductShot>0>Item>" + i + ">@width"));
 				double height = Double.Parse(XmlUtil.getValue(xmlStr, "Root>0>Def>0>ProductShot>0>Item>" + i + ">@height"));
 				double scale = Double.Parse(XmlUtil.getValue(xmlStr, "Root>0>Def>0>ProductShot>0>Item>" + i + ">Layer>0>@scale"));
@@ -818,6 +818,8 @@ public class Model2DCtl : MonoBehaviour
         // Colour sets and pure colours are read before the model because bulid2DModel resolves
         // each object's colour through getColor. Product shots and image settings follow the model
         // because they write into the new product.
+        try
+        {
         bulidColorSet(Model2DAssets.getXml());
         bulidPureColor(Model2DAssets.getXml());
         bulidValnorixMaterial(Model2DAssets.getXml());
@@ -829,6 +831,16 @@ public class Model2DCtl : MonoBehaviour
 		// layerIndex.
 		setDefaultLayerId();
 		setModel();
+        }
+        catch (Exception exc)
+        {
+            // A definition that can't be read ends the load like a failed download.
+            Debug.Log(exc);
+            isLoading = false;
+            CameraMove.isLoading = false;
+            isError = true;
+            yield break;
+        }
 		
 		if (Model2DAssets.product != null)
 			Model2DAssets.product.workId = workId;

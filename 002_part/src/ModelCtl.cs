@@ -74,15 +74,23 @@ public class ModelCtl : MonoBehaviour
 
 		yield return ModelAssets.www;
 		Debug.Log("yield完毕");
-		// On failure the old model is already gone, so nothing is shown until the next load.
+		// On failure the old model is already gone, so nothing is shown until the next load; the
+		// failed request, which has no bundle, is not kept.
 		if (ModelAssets.www.error != null)
 		{
 			Debug.Log(ModelAssets.www.error);
+			ModelAssets.www = null;
 			isLoading = false;
 			yield break;
 		}
 		Shader.WarmupAllShaders();
 		ModelAssets.model = assetsUtil.getGameObject(ModelAssets.www, name);
+		// A bundle without the named model shows nothing, like a failed download.
+		if (ModelAssets.model == null)
+		{
+			isLoading = false;
+			yield break;
+		}
 		ModelAssets.setMeshCollider(ModelAssets.model);
 		ModelAssets.getMainMaterial(ModelAssets.model).shader = Shader.Find("myDecal");
 

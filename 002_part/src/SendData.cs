@@ -141,8 +141,7 @@ public class SendData : MonoBehaviour{
 				XMLParser parser1 = new XMLParser();
 				XMLNode rootNode = parser1.Parse(data);
 				string code = rootNode.GetValue("response>0>code>0>_text");
-				// Only a response code of "200" counts as success. Any other code fires both the
-				// cart error and the save error callbacks, whichever action is running.
+				// Only a response code of "200" counts as success; sendToLibrary reports the failure.
 				if(code.Equals("200")) {
 					productShotImg.message = rootNode.GetValue("response>0>message>0>_text");
 					productShotImg.returnClientStr = rootNode.GetValue("response>0>ReturnClientStr>0>_text");
@@ -150,8 +149,6 @@ public class SendData : MonoBehaviour{
 					parser1 = null;
 					rootNode = null;
 					UnityEngine.Debug.Log("sendProductShotImage结束 异常");
-					GameObject.Find(productWebViewShowName).SendMessage("doAddShopCartError",string.Empty);
-					GameObject.Find(productWebViewShowName).SendMessage("doSaveError",string.Empty);
 					isReadyToSend = (object)true;
 					return false;
 				}
@@ -190,8 +187,6 @@ public class SendData : MonoBehaviour{
 				rootNode = null;
 				UnityEngine.Debug.Log("sendRefImage结束 异常");
 				isReadyToSend = (object)true;
-				GameObject.Find(productWebViewShowName).SendMessage("doAddShopCartError",string.Empty);
-				GameObject.Find(productWebViewShowName).SendMessage("doSaveError",string.Empty);
 				return false;
 			}
 			parser1 = null;
@@ -485,6 +480,7 @@ public class SendData : MonoBehaviour{
 				form.AddField("flipImage", Model2DAssets.product.flipImage);
 				//录入图片信息
 				bool isPicUpdatahasDo = false;//染色图只会获取一次图片Id
+				string userPicId = string.Empty;
 				int imageSettingConut = 0;
 				for(i=0;i<Model2DAssets.imageSettingList.Count;i++){
 					ImageSetting imageSetting = Model2DAssets.imageSettingList[i] as ImageSetting;
@@ -513,6 +509,7 @@ public class SendData : MonoBehaviour{
 								if(picid.Equals("fromUser")){
 									texTmp = picInfoTmp.pic;
 									picid = getPicId(texTmp,json["userid"].ToString(),picInfoTmp.picName);
+									if(picid.Equals(string.Empty))	isError = true;
 								}
 								form.AddField("imageId_"+(i+1),picid);
 								UnityEngine.Debug.Log("picid="+picid);
@@ -532,15 +529,19 @@ public class SendData : MonoBehaviour{
 						}else imageSettingConut++;
 					}else if(Model2DAssets.product.Category.Equals(CategoryType.JEANS)){
 						// For jeans, every non-empty chartlet is numbered by piccount rather than
-						// by the setting index. A setting that has no picture adds nothing to the
-						// count, which trips the mismatch check below.
+						// by the setting index, going on from the pictures of the settings before.
+						// A setting that has no picture adds nothing to the count, which trips the
+						// mismatch check below.
 						if(tempObj.chartletTexArr.Count>0){
-							int piccount = 0;
+							int piccount = imageSettingConut;
 							for(int m = 0;m<tempObj.chartletTexArr.Count;m++){
 								picInfoTmp  = tempObj.chartletTexArr[m] as PicInfo;
 								if(picInfoTmp.isEmpty != booleanTrue){
 									picid = picInfoTmp.picId;
-									if(picid.Equals("fromUser"))	picid = getPicId(picInfoTmp.pic,json["userid"].ToString(),picInfoTmp.picName);
+									if(picid.Equals("fromUser")){
+										picid = getPicId(picInfoTmp.pic,json["userid"].ToString(),picInfoTmp.picName);
+										if(picid.Equals(string.Empty))	isError = true;
+									}
 									piccount++;
 									form.AddField("imageId_"+piccount,picid);
 									UnityEngine.Debug.Log("picid="+picid);
@@ -563,10 +564,12 @@ public class SendData : MonoBehaviour{
 							if(Model2DAssets.chartletTexArr.Count>0 && chartletTexIndex<Model2DAssets.chartletTexArr.Count)	texTmp = Model2DAssets.chartletTexArr[chartletTexIndex] as Texture2D;
 							if(Model2DAssets.product.Category.Equals(CategoryType.SHOE)){
 								if(!isPicUpdatahasDo){
-									picid = getPicId(texTmp,json["userid"].ToString(),picName);
+									userPicId = getPicId(texTmp,json["userid"].ToString(),picName);
 									isPicUpdatahasDo = true;
 								} 
+								picid = userPicId;
 							}else picid = getPicId(texTmp,json["userid"].ToString(),picName);
+							if(picid.Equals(string.Empty))	isError = true;
 						}
 						form.AddField("imageId_"+(i+1),picid);
 						UnityEngine.Debug.Log("picid="+picid);
@@ -617,9 +620,7 @@ public class SendData : MonoBehaviour{
 				workIdTmp = string.Empty;
 				if(!Equals(getData.error, null) ){
 					UnityEngine.Debug.Log(getData.error);
-					if(action.Equals("doSave"))	GameObject.Find(productWebViewShowName).SendMessage("doSaveError",string.Empty);
-					if(action.Equals("doAddToCart"))	GameObject.Find(productWebViewShowName).SendMessage("doAddShopCartError",string.Empty);
-					isReadyToSend = (object)true;
+					isError = true;
 				}else {
 					XMLParser xmlParser = new XMLParser();
 					XMLNode rootNode = xmlParser.Parse(getData.text);
@@ -638,8 +639,8 @@ public class SendData : MonoBehaviour{
 		}
 		if(isError != booleanTrue){
 			if(action.Equals("doAddToCart")){
-				// The cart step runs only with a work id from this save. An empty id, such as
-				// after a failed post, reports a cart error.
+				// The cart step runs only with a work id from this save. An empty id reports a
+				// cart error.
 				if(!workIdTmp.Equals(string.Empty))	StartCoroutine_Auto(addToCart(workIdTmp,json["sizeQuantity_1"].ToString(),json["sizeSize_1"].ToString(),json["sizeID_1"].ToString(),json["sex"].ToString(),json["userid"].ToString()) );
 				else GameObject.Find(productWebViewShowName).SendMessage("doAddShopCartError",string.Empty);
 			}

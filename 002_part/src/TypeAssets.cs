@@ -38,7 +38,9 @@ public class TypeAssets
             UnityEngine.Debug.Log("从缓存中加载文件");
             // Size is a placeholder; LoadImage resizes the texture to match the image.
             UnityEngine.Texture2D texture2D = new UnityEngine.Texture2D(4, 4, UnityEngine.TextureFormat.RGBA32, false);
-            texture2D.LoadImage(loadFromCache(UnityEngine.Application.persistentDataPath + "/cache/pic/" + picName));
+            // A file that can't be read counts as a miss, so the picture is downloaded again.
+            if (!texture2D.LoadImage(loadFromCache(UnityEngine.Application.persistentDataPath + "/cache/pic/" + picName)))
+                return null;
             return texture2D;
         }
         else

@@ -183,10 +183,12 @@ public class TypeCtl : MonoBehaviour
 						picInfo = picInfoTmp;
 					}
 				}
-				// With five or more slots and no empty one, the index is pinned to 3, so the
-				// fourth slot is overwritten and the list never grows past four entries.
-				if (jeansChartletTexIndex == 4)
+				// With four slots and no empty one, the index is pinned to 3, so the fourth slot
+				// takes the new picture and the list never grows past four entries.
+				if (jeansChartletTexIndex == 4) {
 					jeansChartletTexIndex = 3;
+					product3Object.chartletTexArr[3] = picInfo;
+				}
                 else if (jeansChartletTexIndex == product3Object.chartletTexArr.Count)
                     product3Object.chartletTexArr.Add(picInfo);
                 if (pic != null) {
@@ -510,9 +512,10 @@ public class TypeCtl : MonoBehaviour
 			WWW www = new WWW (url);
 			yield return www;
 			
-			// The texture is taken without checking the download error.
+			// A failed download is drawn but not cached, so the next load asks again.
 			pic = www.texture;
-			TypeAssets.setPicToLocal (pic, tattooName);
+			if (www.error == null)
+				TypeAssets.setPicToLocal (pic, tattooName);
 	
 			www = null;
 		}

@@ -134,7 +134,7 @@ public class DoShare : MonoBehaviour
         weChatShareContent.SetTitle("小伙伴快来围观我的设计大作！");
         weChatShareContent.SetTitleUrl("http://m.valnorix.example/H5/Share/" + workid);
         weChatShareContent.SetText("爱定客专门做定制的平台，一件起订，七天发货。");
-        content.SetImageUrl( picUrl);
+        weChatShareContent.SetImageUrl( picUrl);
         weChatShareContent.SetSite("小伙伴快来围观我的设计大作！");
         weChatShareContent.SetSiteUrl("http://m.valnorix.example/H5/Share/" + workid);
         weChatShareContent.SetUrl("http://m.valnorix.example/H5/Share/" + workid);
@@ -189,7 +189,7 @@ public class DoShare : MonoBehaviour
         weChatShareContent.SetText(text);
         if(picUrl!=null&&!picUrl.Equals(string.Empty))
         {
-            content.SetImageUrl(picUrl);
+            weChatShareContent.SetImageUrl(picUrl);
         }
         weChatShareContent.SetSite(text);
         if (url != null && !url.Equals(string.Empty))
@@ -332,7 +332,7 @@ public class DoShare : MonoBehaviour
                     openId= authInfo ["uid"].ToString ();
                 }
 
-				jsonData = NetUtil.doGetXml(ValnorixInfo.qqLoginInfo + "?openId=" + openId + "&nickname=" + nickName + "&sex=" + sex + "&headimgurl=" +MathUtil.Escape(headImgUrl));
+				jsonData = NetUtil.doGetXml(ValnorixInfo.qqLoginInfo + "?openId=" + openId + "&nickname=" + System.Uri.EscapeDataString(nickName) + "&sex=" + sex + "&headimgurl=" +MathUtil.Escape(headImgUrl));
             }
             else if (type == PlatformType.WeChat)
             {
@@ -342,7 +342,7 @@ public class DoShare : MonoBehaviour
                 openId = data["unionid"].ToString();
                 sex = data["sex"].ToString();
 
-				jsonData = NetUtil.doGetXml(ValnorixInfo.wxLoginInfo + "?unionId=" + openId + "&nickname=" + nickName + "&sex=" + sex + "&headimgurl=" + MathUtil.Escape(headImgUrl));            }
+				jsonData = NetUtil.doGetXml(ValnorixInfo.wxLoginInfo + "?unionId=" + openId + "&nickname=" + System.Uri.EscapeDataString(nickName) + "&sex=" + sex + "&headimgurl=" + MathUtil.Escape(headImgUrl));            }
             else if (type == PlatformType.SinaWeibo)
             {
                 print("type == sinaWeiBo ");
@@ -372,7 +372,7 @@ public class DoShare : MonoBehaviour
                     openId = authInfo ["userID"].ToString ();
                 }
 
-                jsonData = NetUtil.doGetXml(ValnorixInfo.wbLoginInfo + "?openId=" + openId + "&nickname=" + nickName + "&sex=" + sex + "&headimgurl=" + MathUtil.Escape(headImgUrl));            }
+                jsonData = NetUtil.doGetXml(ValnorixInfo.wbLoginInfo + "?openId=" + openId + "&nickname=" + System.Uri.EscapeDataString(nickName) + "&sex=" + sex + "&headimgurl=" + MathUtil.Escape(headImgUrl));            }
 
             print("nickName=" + nickName);
             print("headImgUrl=" + headImgUrl);
