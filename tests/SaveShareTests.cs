@@ -227,6 +227,7 @@ public class SaveShareTests
             Assert.True(app.WaitFor("EvaluatingJavaScript doSaveError()"));
             Assert.DoesNotContain("/Work/Submit", app.Log);
             ValnorixInfo.uploadImageUrl = upload;
+            app.Clear();
             // The work not posted: nothing shared.
             ValnorixInfo.upDataUrl = App.Server.BaseUrl + "/gone";
             app.Do("web ProductWebView uniwebview://openShare?dataStr=" + Form);
