@@ -24,6 +24,12 @@ public class SaveShareTests
             Assert.True(Host.RunUntil(() => Equals(Model2DAssets.is2DModel, true) && !CameraMove.isLoading && Equals(Model2DAssets.isMorePic, true), 20));
         }
         File.WriteAllBytes(app.Data + "/photo.png", new Texture2D(300, 200).EncodeToPNG());
+        PictureAndPreview(app);
+    }
+
+    /// <summary>The user's picture (photo.png) put on the shown layer, and previewed.</summary>
+    static void PictureAndPreview(App app)
+    {
         app.Do("web CtlWebView uniwebview://callPhotoActivity");
         app.Do("send \"Main Camera\" doneTakePic file://" + app.Data + "/photo.png");
         Assert.True(Host.RunUntil(() => Equals(TypeCtl.isLoading, false), 10));
@@ -187,11 +193,7 @@ public class SaveShareTests
         {
             Designed(app, "JEANS2", CategoryType.JEANS);
             app.Do("click rightTex");
-            app.Do("web CtlWebView uniwebview://callPhotoActivity");
-            app.Do("send \"Main Camera\" doneTakePic file://" + app.Data + "/photo.png");
-            Assert.True(Host.RunUntil(() => Equals(TypeCtl.isLoading, false), 10));
-            app.Do("web CtlWebView uniwebview://showPreview?param=");
-            Assert.True(app.WaitFor("previewwork.html"));
+            PictureAndPreview(app);
             app.Do("web ProductWebView uniwebview://doSave?dataStr=" + Form);
             Assert.True(app.WaitFor("doSaveSuccess()"));
             string work = Get("/Work/Get?id=" + Model2DAssets.product.workId);
