@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Builds the layer pictures of the design, its shots, its reference picture and the preview files
@@ -25,7 +24,7 @@ public class CreateLayerPic : MonoBehaviour
 	/// </summary>
 	public IEnumerator doCreateLayerPic()
 	{
-		if (!RuntimeServices.ToBool(Model2DAssets.is2DModel) || RuntimeServices.ToBool(Model2DCtl.isLoading))
+		if (!Model2DAssets.is2DModel || Model2DCtl.isLoading)
 			yield break;
 		isLoading = true;
 		int oldIndex = Model2DAssets.layerIndex;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Texture work for the pictures and shots, and the drawing view's state for the 3D model: the
@@ -12,11 +11,11 @@ using Boo.Lang.Runtime;
 public class DrawTexCtl
 {
 	[System.NonSerialized]
-	public static object isShowView = false;
+	public static bool isShowView = false;
 	[System.NonSerialized]
-	public static object isShow3DView = false;
+	public static bool isShow3DView = false;
 	[System.NonSerialized]
-	public static object isDrawing = false;
+	public static bool isDrawing = false;
 	[System.NonSerialized]
 	public static string partName;
 	[System.NonSerialized]
@@ -134,9 +133,9 @@ public class DrawTexCtl
 	/// </summary>
 	public static void showDrawBar(string name)
 	{
-		if (RuntimeServices.ToBool(isShowView))
+		if (isShowView)
 		{
-			if (RuntimeServices.ToBool(isShow3DView))
+			if (isShow3DView)
 				setUVTextureToPart();
 			isShowView = false;
 			isShow3DView = false;
@@ -145,7 +144,7 @@ public class DrawTexCtl
 		}
 		else
 		{
-			if (RuntimeServices.ToBool(TextToTexCtl.isShowView))
+			if (TextToTexCtl.isShowView)
 				TextToTexCtl.showView();
 			partName = name;
 			setPartTextureToUV();

@@ -17,7 +17,7 @@ public class Model2DAssets
     [System.NonSerialized]
     public static String productInfoXML;
     [System.NonSerialized]
-    public static object is2DModel;
+    public static bool is2DModel;
     //To store the product you read from dirctionary.xml stands for the xml file you are going to edited.
     [System.NonSerialized]
     public static Product product;
@@ -65,7 +65,7 @@ public class Model2DAssets
     [System.NonSerialized]
     public static String tempParms;
     [System.NonSerialized]
-    public static object isMorePic;
+    public static bool isMorePic;
 
     [System.NonSerialized]
     public static double imageSizeLimit = 850.0f;
@@ -261,7 +261,7 @@ public class Model2DAssets
                             productPic.limitScale = limitScale;
                             // Shoes with several pictures also keep the factor on their first
                             // PicInfo, cast to float.
-                            if (product.Category.Equals(CategoryType.SHOE) && Boo.Lang.Runtime.RuntimeServices.ToBool(isMorePic))
+                            if (product.Category.Equals(CategoryType.SHOE) && isMorePic)
                             {
                                 if (productPic.chartletTexArr.Count > 0)
                                 {
@@ -356,7 +356,7 @@ public class Model2DAssets
                 // For shoes with several pictures and for jeans, the factor goes on a PicInfo
                 // entry instead of the object; for shoes that is always entry 0, for jeans the
                 // entry at the object's layerIndex.
-                if (product.Category.Equals(CategoryType.SHOE) && Boo.Lang.Runtime.RuntimeServices.ToBool(isMorePic))
+                if (product.Category.Equals(CategoryType.SHOE) && isMorePic)
                 {
                     if (@object.chartletTexArr.Count > 0)
                     {
@@ -632,7 +632,7 @@ public class Model2DAssets
                                         // edges are aligned and the horizontal gap is negated.
                                         if (productPic.getRespectInsideOutsideFlip().Equals("n"))
                                         {
-                                            if (product.Category.Equals(CategoryType.SHOE) && Boo.Lang.Runtime.RuntimeServices.ToBool(isMorePic))
+                                            if (product.Category.Equals(CategoryType.SHOE) && isMorePic)
                                             {
                                                 if (@object.chartletTexArr.Count > 0 && productPic.chartletTexArr.Count > 0)
                                                 {
@@ -663,7 +663,7 @@ public class Model2DAssets
                                         else
                                         {
                                             //**反穿状态
-                                            if (product.Category.Equals(CategoryType.SHOE) && Boo.Lang.Runtime.RuntimeServices.ToBool(isMorePic))
+                                            if (product.Category.Equals(CategoryType.SHOE) && isMorePic)
                                             {
                                                 if (@object.chartletTexArr.Count > 0 && productPic.chartletTexArr.Count > 0)
                                                 {
@@ -974,14 +974,14 @@ public class Model2DAssets
         PicInfo picInfo = null;
         if (tempSpr != null)
         {
-            if (product.Category.Equals(CategoryType.SHOE) && Boo.Lang.Runtime.RuntimeServices.ToBool(isMorePic))
+            if (product.Category.Equals(CategoryType.SHOE) && isMorePic)
             {
                 if (@object.chartletTexArr.Count > 0)
                 {
                     picInfo = @object.chartletTexArr[0] as PicInfo;
                 }
                 // Shoe pictures are only placed when entry 0 exists and is not marked empty.
-                if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(picInfo, null) && picInfo.isEmpty != isEmptyIsAllow)
+                if (picInfo != null && picInfo.isEmpty != isEmptyIsAllow)
                 {
                     picInfo.uvX = tempSpr.textureRect.x / 800.0f;
                     picInfo.uvY = tempSpr.textureRect.y / 800.0f;
@@ -1039,7 +1039,7 @@ public class Model2DAssets
             else
             {
                 picInfo = getPicInfo(@object);
-                if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(picInfo, null) == false)
+                if (picInfo != null)
                 {
                     picInfo.uvX = tempSpr.textureRect.x / 800.0f;
                     picInfo.uvY = tempSpr.textureRect.y / 800.0f;
@@ -1117,17 +1117,17 @@ public class Model2DAssets
         var layerList = product.getLayerList();
         // layerIndex is the static field of this class, not the object's one; it is checked only
         // for being negative.
-        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(layerList, null) || layerIndex < 0)
+        if (layerList == null || layerIndex < 0)
         {
             return null;
         }
         var productLayer = layerList[layerIndex] as ProductLayer;
-        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(productLayer, null))
+        if (productLayer == null)
         {
             return null;
         }
         var objectList = productLayer.getObjectList();
-        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(objectList, null))
+        if (objectList == null)
         {
             return null;
         }
@@ -1137,7 +1137,7 @@ public class Model2DAssets
         {
             productPic = objectList[l] as ProductPic;
             // A reference object is type "3" and edits its own layer.
-            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(productPic, null) && productPic.getType().Equals("3") && productPic.getEditLayerID().Equals(productLayer.getLayerId()))
+            if (productPic != null && productPic.getType().Equals("3") && productPic.getEditLayerID().Equals(productLayer.getLayerId()))
             {
                 return productPic;
             }
@@ -1283,7 +1283,7 @@ public class Model2DAssets
         for (var i = 0; i < @object.chartletTexArr.Count; i++)
         {
             var picInfo = @object.chartletTexArr[i] as PicInfo;
-            if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(picInfo, null) == false)
+            if (picInfo != null)
             {
                 if (picInfo.isEmpty == false)
                 {
@@ -1372,7 +1372,7 @@ public class Model2DAssets
     public static string getImgTagText(ProductPic @object)
     {
         ArrayList imgList = imageSettingList;
-        if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(imgList, null))
+        if (imgList != null)
         {
             for (var i = 0; i < imgList.Count; i++)
             {

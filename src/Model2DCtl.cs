@@ -1,21 +1,19 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 [System.Serializable]
 public class Model2DCtl : MonoBehaviour
 {
     	[System.NonSerialized]
-	public static object isLoading = null;
-	public object isError = null;
+	public static bool isLoading = false;
+	public bool isError = false;
 	
 	private Rect isLoadingShowRect;
 	private int sizeIndex = 0;
 	
-	object isChangeLayer = null;
-	object isChangeSize = null;
-	object isChangePic = null;
+	bool isChangeLayer = false;
+	bool isChangeSize = false;
+	bool isChangePic = false;
 	
 	float xSpeed = 80.0f;
 	float ySpeed = 80.0f;
@@ -44,10 +42,10 @@ public class Model2DCtl : MonoBehaviour
 	
 	string globeImgTagText = string.Empty;
 	
-	object isLoadModelByPic = null;
-	object tempPicId = null;
-	object tempPicUrl = null;
-	object tempPicName = null;
+	bool isLoadModelByPic = false;
+	string tempPicId = null;
+	string tempPicUrl = null;
+	string tempPicName = null;
 	
 	public UnityEngine.GUISkin gskin;
 	public UnityEngine.GUISkin dialogkin;
@@ -91,7 +89,7 @@ public class Model2DCtl : MonoBehaviour
 	public virtual void  doCreateLayerPic ()
 	{
 		// A layer picture build starts only when none is running.
-		if (RuntimeServices.EqualityOperator(CreateLayerPic.isLoading, false))
+		if (!CreateLayerPic.isLoading)
             StartCoroutine(_createLayerPic.doCreateLayerPic());
 	}
 	
@@ -169,7 +167,7 @@ public class Model2DCtl : MonoBehaviour
 					if (model != null)
 					{
 						SpriteRenderer renderer = model.GetComponent("SpriteRenderer") as SpriteRenderer;
-						if (renderer != null && renderer.sprite != null && !RuntimeServices.ToBool(ppic.isTexLoadFromU3DAssets))
+						if (renderer != null && renderer.sprite != null && !ppic.isTexLoadFromU3DAssets)
 							UnityEngine.Object.DestroyImmediate(renderer.sprite, true);
 						UnityEngine.Object.DestroyImmediate(model, true);
 						ppic.setModel(null);
@@ -288,7 +286,7 @@ public class Model2DCtl : MonoBehaviour
 				// tex is reset for each type 3 object so a picture from an earlier object is not
 				// reused when this one has none.
 				tex = null;
-				if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic))
+				if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic)
 				{
 					if (ppic.chartletTexArr.Count > 0)
 					{
@@ -396,7 +394,7 @@ public class Model2DCtl : MonoBehaviour
                //替换贴图
 				string ssourceLayerId = ppic.getSourceLayerId();
 				tex = null;
-				if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic))
+				if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic)
 				{
 					if (ppic.chartletTexArr.Count > 0)
 					{
@@ -852,9 +850,9 @@ public class Model2DCtl : MonoBehaviour
 			
 		// A load started from a picture places that picture once the model exists, then clears the
 		// request.
-		if (RuntimeServices.ToBool(isLoadModelByPic))
+		if (isLoadModelByPic)
 		{
-			_typeCtl.setTexture2DPic((string) tempPicId, (string) tempPicUrl, (string) tempPicName);
+			_typeCtl.setTexture2DPic(tempPicId, tempPicUrl, tempPicName);
 			isLoadModelByPic = false;
 		}
 
@@ -869,7 +867,7 @@ public class Model2DCtl : MonoBehaviour
 	/// </summary>
 	public virtual void  loadModel (string name, string modelUrl, int modelVersion, string productXML, string xmlInfoUrl, string categoryType, string workId)
 	{
-    	if (RuntimeServices.EqualityOperator(isLoading, false))
+    	if (!isLoading)
             StartCoroutine(load(name, modelUrl, modelVersion, productXML, xmlInfoUrl, categoryType, workId));
 	}
     
@@ -1256,13 +1254,13 @@ public class Model2DCtl : MonoBehaviour
 			showDialogWindow = false;
 			if (Model2DAssets.product.workId == null || Model2DAssets.product.workId.Equals(string.Empty) || Model2DAssets.product.workId.Equals("0"))
 			{
-				if (RuntimeServices.EqualityOperator(CreateLayerPic.isLoading, false))
+				if (!CreateLayerPic.isLoading)
 		            StartCoroutine(_cameraMove.loadModel(Model2DAssets.product.getProductId(), string.Empty, Model2DAssets.product.Category));
 			}
 			else
 			{
 				Model2DAssets.isSave = false;
-				if (RuntimeServices.EqualityOperator(CreateLayerPic.isLoading, false))
+				if (!CreateLayerPic.isLoading)
 					setWorkId(Model2DAssets.product.workId, 1);
 			}
 		}
@@ -1281,13 +1279,13 @@ public class Model2DCtl : MonoBehaviour
 			showDialogWindow_isMorePic = false;
 			if (Model2DAssets.product.workId == null || Model2DAssets.product.workId.Equals(string.Empty) || Model2DAssets.product.workId.Equals("0"))
 			{
-				if (RuntimeServices.EqualityOperator(CreateLayerPic.isLoading, false))
+				if (!CreateLayerPic.isLoading)
 		            StartCoroutine(_cameraMove.loadModel(Model2DAssets.product.getProductId(), string.Empty, Model2DAssets.product.Category));
 			}
 			else
 			{
 				Model2DAssets.isSave = false;
-				if (RuntimeServices.EqualityOperator(CreateLayerPic.isLoading, false))
+				if (!CreateLayerPic.isLoading)
 					setWorkId(Model2DAssets.product.workId, 1);
 			}
 		}
@@ -1297,13 +1295,13 @@ public class Model2DCtl : MonoBehaviour
 			showDialogWindow_isMorePic = false;
 			if (Model2DAssets.product.workId == null || Model2DAssets.product.workId.Equals(string.Empty) || Model2DAssets.product.workId.Equals("0"))
 			{
-				if (RuntimeServices.EqualityOperator(CreateLayerPic.isLoading, false))
+				if (!CreateLayerPic.isLoading)
 		            StartCoroutine(_cameraMove.loadModel(Model2DAssets.product.getProductId(), string.Empty, Model2DAssets.product.Category));
 			}
 			else
 			{
 				Model2DAssets.isSave = false;
-				if (RuntimeServices.EqualityOperator(CreateLayerPic.isLoading, false))
+				if (!CreateLayerPic.isLoading)
 					setWorkId(Model2DAssets.product.workId, 1);
 			}
 		}
@@ -1321,7 +1319,7 @@ public class Model2DCtl : MonoBehaviour
 	public virtual void  OnGUI ()
 	{
 		GUI.skin = gskin;
-		if (RuntimeServices.ToBool(isLoading))
+		if (isLoading)
 		{
 			if (GlobalAssets.netWork.workMessage.Equals("downLoadFileToLocal"))
 			{
@@ -1340,7 +1338,7 @@ public class Model2DCtl : MonoBehaviour
 		}
 		
 		
-		if (RuntimeServices.ToBool(Model2DAssets.is2DModel))
+		if (Model2DAssets.is2DModel)
 		{
          int countPicIndex = 5;
          // Buttons are square, 7.2% of screen height; the row is centred for five buttons.
@@ -1356,7 +1354,7 @@ public class Model2DCtl : MonoBehaviour
 		GUILayout.BeginArea(new Rect(Screen.width / 2f - picSize * countPicIndex / 2f, Screen.height * 0.5f , Screen.width, Screen.height * 0.072f));
 			GUILayout.BeginHorizontal("box");
 		
-			if (RuntimeServices.EqualityOperator(CreateLayerPic.isLoading, false) && RuntimeServices.EqualityOperator(isLoading, false) && RuntimeServices.EqualityOperator(CameraMove.isLoading, false))
+			if (!CreateLayerPic.isLoading && !isLoading && !CameraMove.isLoading)
 			{
 				// The size toggles between S1 and S2: in S1 only the up button shows and sets S2,
 				// otherwise only the down button shows and sets S1. The sprites change in the next
@@ -1487,7 +1485,7 @@ public class Model2DCtl : MonoBehaviour
 	{
 		bool allow = true;
 		
-		if (RuntimeServices.EqualityOperator(CreateLayerPic.isLoading, true))
+		if (CreateLayerPic.isLoading)
 			return false;
 		
 		double downValue = 0;
@@ -1623,7 +1621,7 @@ public class Model2DCtl : MonoBehaviour
 	{
 		// While a layer picture is being built, every move is refused so the picture cannot change
 		// during capture.
-		if (RuntimeServices.EqualityOperator(CreateLayerPic.isLoading, true))
+		if (CreateLayerPic.isLoading)
 			return false;
 		
 		bool flag1 = false;
@@ -1639,7 +1637,7 @@ public class Model2DCtl : MonoBehaviour
 		PicInfo pPicInfo = null;
 		// A shoe in multi-picture mode edits only the first entry of the object's own picture
 		// list, not the shared chartlet list.
-		if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic))
+		if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic)
 		{
 			if (pObject.chartletTexArr.Count > 0 && !pObject.getDisabled().Equals("disabled"))
 			{
@@ -2053,7 +2051,7 @@ public class Model2DCtl : MonoBehaviour
 	public virtual void  signWork (string position, string signValue, string fontStyle, string colorId, string fontStyleId)
 	{
 		Debug.Log("签名传递的数据 position=" + position + " signValue=" + signValue + " fontStyle=" + fontStyle + " colorId=" + colorId + " fontStyleId=" + fontStyleId);
-		if (RuntimeServices.EqualityOperator(CreateLayerPic.isLoading, false))
+		if (!CreateLayerPic.isLoading)
 		{
 			Model2DAssets.isSave = false;
 			if (fontStyle == null)
@@ -2104,9 +2102,9 @@ public class Model2DCtl : MonoBehaviour
 		{
 			// Per-frame work runs only after a model has loaded without error and while no load is
 			// running, since the product and its layers are replaced during a load.
-			if (RuntimeServices.EqualityOperator(isLoading, false) && RuntimeServices.EqualityOperator(Model2DAssets.is2DModel, true) && RuntimeServices.EqualityOperator(isError, false))
+			if (!isLoading && Model2DAssets.is2DModel && !isError)
 			{
-				if (RuntimeServices.ToBool(isChangeSize) || RuntimeServices.ToBool(isChangeLayer))
+				if (isChangeSize || isChangeLayer)
 				{
 					// The sprites are rebuilt once for a size change, a layer change or both, then
 					// both flags clear.
@@ -2115,7 +2113,7 @@ public class Model2DCtl : MonoBehaviour
 					isChangeLayer = false;
 				}
 				
-				if (RuntimeServices.ToBool(isChangePic))
+				if (isChangePic)
 				{
 					// Each request cycles through three sample pictures; after the third the
 					// counter returns to 0.
@@ -2217,7 +2215,7 @@ public class Model2DCtl : MonoBehaviour
 						double imgWidth = 0;
 						double imgHeight = 0;
 						PicInfo pPicInfo = null;
-						if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic))
+						if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic)
 						{
 							if (ppic.chartletTexArr.Count > 0)
 							{
@@ -2276,7 +2274,7 @@ public class Model2DCtl : MonoBehaviour
 
 											if (isEnlarge(oldPosition1, oldPosition2, temp1, temp2))
 											{
-												if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic))
+												if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic)
 												{
 													if (ppic.chartletTexArr.Count > 0)
 													{
@@ -2394,7 +2392,7 @@ public class Model2DCtl : MonoBehaviour
 											}
 											else
 											{
-												if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic))
+												if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic)
 												{
 													if (ppic.chartletTexArr.Count > 0)
 													{
@@ -2518,7 +2516,7 @@ public class Model2DCtl : MonoBehaviour
 							// Scrolling down shrinks by the same 0.005 step as a pinch-in.
 							if (Input.GetAxis("Mouse ScrollWheel") < 0)
 							{
-								if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic))
+								if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic)
 								{
 									if (ppic.chartletTexArr.Count > 0)
 									{
@@ -2621,7 +2619,7 @@ public class Model2DCtl : MonoBehaviour
 							// Scrolling up enlarges by the same step as a pinch-out.
 							if (Input.GetAxis("Mouse ScrollWheel") > 0)
 							{
-								if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic))
+								if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic)
 								{
 									if (ppic.chartletTexArr.Count > 0)
 									{
@@ -2736,7 +2734,7 @@ public class Model2DCtl : MonoBehaviour
 							if (texs != null && !Model2DAssets.product.Category.Equals(CategoryType.JEANS))
 							model.renderer.sharedMaterial.SetFloat ("parm", 1);
 							
-							if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic))
+							if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic)
 							{
 								if (ppic.chartletTexArr.Count > 0)
 								{

@@ -106,7 +106,7 @@ public class ModelCtl : MonoBehaviour
 		PlayerPrefs.DeleteAll();
 		Debug.Log("删除所有键值对");
 		DrawTexCtl.reloadBakTex();
-		if (System.Convert.ToBoolean(DrawTexCtl.isShowView))
+		if (DrawTexCtl.isShowView)
 		{
 			ModelAssets.hideModel();
 		}

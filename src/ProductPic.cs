@@ -117,10 +117,9 @@ public class ProductPic {
     public double picHeight;
 
     /// <summary>
-    /// Object-typed but holding a bool (true by default). Read it by unboxing or comparing, not as
-    /// a string.
+    /// True by default.
     /// </summary>
-    public object isTexLoadFromU3DAssets;
+    public bool isTexLoadFromU3DAssets;
 
     public double clipRectX;
     
@@ -131,9 +130,9 @@ public class ProductPic {
     public double clipRectHeight;
 
     /// <summary>
-    /// Object-typed bool, false until a clip rectangle is applied.
+    /// False until a clip rectangle is applied.
     /// </summary>
-    public object isSetClipRect;
+    public bool isSetClipRect;
 
     public int layerIndex;
 

@@ -14,12 +14,8 @@ using LitJson;
 [Serializable]
 public class SendData : MonoBehaviour{
 
-	/// <summary>
-	/// Boxed bool flag: a false or true is stored as object, so every read must cast back with
-	/// (bool).
-	/// </summary>
-	private object isDoSend;
-	private object isReadyToSend;
+	private bool isDoSend;
+	private bool isReadyToSend;
 	private string result;
 	public CreateLayerPic createLayerPic;
 	private string jsonDataTmp;
@@ -68,8 +64,8 @@ public class SendData : MonoBehaviour{
 		// Needs an object named "Main Camera" that carries a CreateLayerPic component; without it
 		// Find returns null and this line throws.
 		createLayerPic = ((CreateLayerPic)GameObject.Find("Main Camera").GetComponent("CreateLayerPic"));
-		isDoSend = (object)false;
-		isReadyToSend = (object)true;
+		isDoSend = false;
+		isReadyToSend = true;
 		jsonDataTmp = string.Empty;
 		result = "idle";
 	}
@@ -121,7 +117,7 @@ public class SendData : MonoBehaviour{
 	/// returns false; shots already sent stay on the server.
 	/// </summary>
 	public virtual bool sendProductShotImage( string id ){
-		isReadyToSend = (object)false;
+		isReadyToSend = false;
 		for(int index = 0;index<Model2DAssets.product.productShotImgList.Count;index++) {
 			ProductShotImg productShotImg = Model2DAssets.product.productShotImgList[index] as ProductShotImg;
 			int counter = 0;
@@ -135,7 +131,7 @@ public class SendData : MonoBehaviour{
 			UnityEngine.Debug.Log(data);
 			if(!Equals(data, null)){
 				if(data.Equals("error")){
-					isReadyToSend = (object)true;
+					isReadyToSend = true;
 					return false;
 				}
 				XMLParser parser1 = new XMLParser();
@@ -149,30 +145,30 @@ public class SendData : MonoBehaviour{
 					parser1 = null;
 					rootNode = null;
 					UnityEngine.Debug.Log("sendProductShotImage结束 异常");
-					isReadyToSend = (object)true;
+					isReadyToSend = true;
 					return false;
 				}
 				parser1 = null;
 				rootNode = null;
 			}else{
 				UnityEngine.Debug.Log("sendProductShotImage结束 异常");
-				isReadyToSend = (object)true;
+				isReadyToSend = true;
 				return false;
 			}
 		}
 		UnityEngine.Debug.Log("sendProductShotImage结束");
-		isReadyToSend = (object)true;
+		isReadyToSend = true;
 		return true;
 	}
 
 	public virtual bool sendRefImage( string id ){
-		isReadyToSend = (object)false;
+		isReadyToSend = false;
 		// Sends the overall reference image to the same endpoint as the shots but without a
 		// counter, so the same id groups it with the shots.
 		string data = HttpPost(ValnorixInfo.upProductShotImageUrl + "?id=" + id,Model2DAssets.product.productRefImg.img.EncodeToPNG());
 		if(!Equals(data, null)){
 			if(data.Equals("error")){
-				isReadyToSend = (object)true;
+				isReadyToSend = true;
 				return false;
 			}
 			UnityEngine.Debug.Log(data);
@@ -186,18 +182,18 @@ public class SendData : MonoBehaviour{
 				parser1 = null;
 				rootNode = null;
 				UnityEngine.Debug.Log("sendRefImage结束 异常");
-				isReadyToSend = (object)true;
+				isReadyToSend = true;
 				return false;
 			}
 			parser1 = null;
 			rootNode = null;
 		}else{
 			UnityEngine.Debug.Log("sendRefImage结束 异常");
-			isReadyToSend = (object)true;
+			isReadyToSend = true;
 			return false;
 		}
 		UnityEngine.Debug.Log("sendRefImage结束");
-		isReadyToSend = (object)true;
+		isReadyToSend = true;
 		return true;
 	}
 
@@ -244,7 +240,7 @@ public class SendData : MonoBehaviour{
 		if(!Equals(getCartData.error, null) ){
 			UnityEngine.Debug.Log(getCartData.error);
 			GameObject.Find(productWebViewShowName).SendMessage("doAddShopCartError",string.Empty);
-			isReadyToSend = (object)true;
+			isReadyToSend = true;
 		}else {
 			UnityEngine.Debug.Log(getCartData.text);
 			GameObject.Find(productWebViewShowName).SendMessage("doAddShopCartSuccess",string.Empty);
@@ -256,13 +252,13 @@ public class SendData : MonoBehaviour{
 	/// doUpIconError instead.
 	/// </summary>
 	public virtual bool upIcon( Texture2D tex ){
-		isReadyToSend = (object)false;
+		isReadyToSend = false;
 		string data = HttpPost(ValnorixInfo.uploadUserIcon + "?imgext=png&userid=" + Model2DAssets.upIconUserId, tex.EncodeToPNG());
 		if(!Equals(data, null)){
 			if(data.Equals("error")){
 				GameObject.Find(productWebViewShowName).SendMessage("doUpIconError",string.Empty);
 				UnityEngine.Debug.Log("upIcon 异常");
-				isReadyToSend = (object)true;
+				isReadyToSend = true;
 				return false;
 			}
 			UnityEngine.Debug.Log(data);
@@ -275,18 +271,18 @@ public class SendData : MonoBehaviour{
 				GameObject.Find(productWebViewShowName).SendMessage("doUpIconSuccess",jsonData["imgurl"].ToString());
 			}else {
 				UnityEngine.Debug.Log("upIcon结束 异常");
-				isReadyToSend = (object)true;
+				isReadyToSend = true;
 				GameObject.Find(productWebViewShowName).SendMessage("doUpIconError",string.Empty);
 				return false;
 			}
 		}else {
 			UnityEngine.Debug.Log("upIcon结束 异常");
 			GameObject.Find(productWebViewShowName).SendMessage("doUpIconError",string.Empty);
-			isReadyToSend = (object)true;
+			isReadyToSend = true;
 			return false;
 		}
 		UnityEngine.Debug.Log("upIcon结束");
-		isReadyToSend = (object)true;
+		isReadyToSend = true;
 		return true;
 	}
 
@@ -353,7 +349,7 @@ public class SendData : MonoBehaviour{
 		if(Model2DAssets.isSave != booleanTrue){
 			try{
 				UnityEngine.Debug.Log("执行 保存事件");
-				isReadyToSend = (object)false;
+				isReadyToSend = false;
 				form = new WWWForm();
 				form.AddField("id", id);
 				form.AddField("userid", json["userid"].ToString());
@@ -500,7 +496,7 @@ public class SendData : MonoBehaviour{
 					double aVal = 0,  dVal = 0,  txVal = 0,  tyVal = 0;
 					// Shoes with several pictures use only the first chartlet, and every setting
 					// counts toward imageSettingConut, even an empty one.
-					if(Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Boo.Lang.Runtime.RuntimeServices.ToBool(Model2DAssets.isMorePic)){
+					if(Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic){
 						if(tempObj.chartletTexArr.Count>0){
 							//默认只有一张图片
 							picInfoTmp  = tempObj.chartletTexArr[0] as PicInfo;
@@ -652,9 +648,9 @@ public class SendData : MonoBehaviour{
 			UnityEngine.Debug.Log("作品上传错误");
 			if(action.Equals("doSave"))	GameObject.Find(productWebViewShowName).SendMessage("doSaveError",string.Empty);
 			if(action.Equals("doAddToCart"))	GameObject.Find(productWebViewShowName).SendMessage("doAddShopCartError",string.Empty);
-			isReadyToSend = (object)true;
+			isReadyToSend = true;
 		} 
-		isReadyToSend = (object)true;
+		isReadyToSend = true;
 	}
 
 	/// <summary>
@@ -664,7 +660,7 @@ public class SendData : MonoBehaviour{
 	public virtual IEnumerator sendToLibrary( string jsonData ){
 		string id = null;
 		bool booleanTrue = true;
-		isReadyToSend = (object)false;
+		isReadyToSend = false;
 		// Waits two end-of-frame points, presumably so the snapshots are ready before they are
 		// encoded.
 		yield return new WaitForEndOfFrame();
@@ -681,7 +677,7 @@ public class SendData : MonoBehaviour{
 			}
 			// The upload methods return with isReadyToSend already true, so these waits finish at
 			// once.
-			while(!(bool)isReadyToSend)
+			while(!isReadyToSend)
 				yield return new WaitForEndOfFrame();
 			// A failed upload ends the chain with an error; openShare gets no callback on this
 			// path.
@@ -690,7 +686,7 @@ public class SendData : MonoBehaviour{
 				else if(action.Equals("doSave"))	GameObject.Find(productWebViewShowName).SendMessage("doSaveError",string.Empty);
 				yield break;
 			}
-			while(!(bool)isReadyToSend)
+			while(!isReadyToSend)
 				yield return new WaitForEndOfFrame();
 		}
 		StartCoroutine_Auto(sendData(jsonData,id) );

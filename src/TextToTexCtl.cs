@@ -2,13 +2,13 @@
 public class TextToTexCtl
 {
     [System.NonSerialized]
-    public static object isShowView;
+    public static bool isShowView;
 
     [System.NonSerialized]
-    public static object isSetTextToTex;
+    public static bool isSetTextToTex;
 
     [System.NonSerialized]
-    public static object isSetTextToTex2;
+    public static bool isSetTextToTex2;
 
     [System.NonSerialized]
     public static UnityEngine.Rect oldRect;
@@ -19,9 +19,9 @@ public class TextToTexCtl
     /// </summary>
     public static void showView()
     {
-        if (Boo.Lang.Runtime.RuntimeServices.ToBool(DrawTexCtl.isShowView))
+        if (DrawTexCtl.isShowView)
         {
-            if (Boo.Lang.Runtime.RuntimeServices.ToBool(DrawTexCtl.isShow3DView))
+            if (DrawTexCtl.isShow3DView)
             {
                 DrawTexCtl.setUVTextureToPart();
             }
@@ -31,7 +31,7 @@ public class TextToTexCtl
             DrawTexCtl.isShowView = false;
             DrawTexCtl.setPartTextureToUV();
         }
-        if (Boo.Lang.Runtime.RuntimeServices.ToBool(isShowView))
+        if (isShowView)
         {
             // Leaving the text view flags that the text must be applied to the texture, then shows
             // the model again.

@@ -101,7 +101,7 @@ public class TitleWebViewShow : MonoBehaviour {
 
 
 	void OnReceivedMessage(UniWebView webView, UniWebViewMessage message) {
-        if (!(bool)(CreateLayerPic.isLoading))
+        if (!CreateLayerPic.isLoading)
         {
             if (string.Equals(message.path, "quit"))
             {

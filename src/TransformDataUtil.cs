@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Converts the placement SendData writes as transformData_n back and forth, and puts a saved one
@@ -44,7 +43,7 @@ public class TransformDataUtil
 		ProductPic obj = Model2DAssets.getType3ObjectByLayer(layerId);
 		if (data == null || obj == null)
 			return;
-		bool morePic = Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic);
+		bool morePic = Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic;
 		if (morePic || Model2DAssets.product.Category.Equals(CategoryType.JEANS))
 		{
 			int index = morePic ? 0 : obj.layerIndex;

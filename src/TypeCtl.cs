@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using LitJson;
 using System.Collections;
 
@@ -9,7 +7,7 @@ using System.Collections;
 public class TypeCtl : MonoBehaviour
 {
 	[NonSerialized]
-	public static object isLoading;
+	public static bool isLoading;
 	Rect isLoadingShowRect;
 	//上一次顶点偏移的点
 	[NonSerialized]
@@ -43,8 +41,7 @@ public class TypeCtl : MonoBehaviour
 	public virtual void OnGUI ()
 	{
 		GUI.skin = gskin;
-		// isLoading is an object, so it is tested with the runtime's truth conversion.
-		if (RuntimeServices.ToBool(TypeCtl.isLoading)) {
+		if (TypeCtl.isLoading) {
 			GUI.Label (isLoadingShowRect, "加载中...");
 		}
 	}
@@ -64,7 +61,7 @@ public class TypeCtl : MonoBehaviour
 	{
 		Debug.Log ("setTexture2DPic");
 		// Only one load runs at a time; a call made while the flag is set is ignored, not queued.
-		if (Equals(isLoading, false)) {
+		if (!isLoading) {
 			isLoading = true;
 			StartCoroutine (loadTexture2D (picId, url, picName));
 		}
@@ -98,7 +95,7 @@ public class TypeCtl : MonoBehaviour
         {
 			// Shoes with several pictures keep one PicInfo in slot 0 of the object's own list; it
 			// is created on first use and updated afterwards.
-			if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic)) {
+			if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic) {
 				PicInfo picInfo = null;
 				if (product3Object.chartletTexArr.Count == 0) {
                     picInfo = new PicInfo(picId, picName);
@@ -218,7 +215,7 @@ public class TypeCtl : MonoBehaviour
 	public virtual void setTexture2DPicForIos (Texture2D tex)
 	{
 		Debug.Log ("setTexture2DPicForIos");
-		if (Equals(isLoading, false)) {
+		if (!isLoading) {
 		    isLoading = true;
 			StartCoroutine (loadTexture2DForIos (tex));
 		}
@@ -231,7 +228,7 @@ public class TypeCtl : MonoBehaviour
 		ProductPic product3Object = Model2DAssets.getType3Object ();
 
 		if (product3Object != null) {
-			if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic)) {
+			if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic) {
 
                 PicInfo picInfo = null;
 				if (product3Object.chartletTexArr.Count == 0) {
@@ -292,11 +289,11 @@ public class TypeCtl : MonoBehaviour
 		int count = 0;
 		// Waits up to 100 frames for a running load to end; if the flag is still set after that,
 		// this request is dropped without loading.
-		while (RuntimeServices.ToBool(isLoading) && count < 100) {
+		while (isLoading && count < 100) {
 			count ++;
 			yield return 1;
 		}
-		if (Equals(isLoading, false)) {
+		if (!isLoading) {
 			isLoading = true;
 			StartCoroutine (loadTexture2DByLayer (picId, url, picName, layerId, imageSettingTransform));
 		}
@@ -331,7 +328,7 @@ public class TypeCtl : MonoBehaviour
 
        ProductPic product3Object = Model2DAssets.getType3ObjectByLayer (layerId);
         if (product3Object != null) {
-			if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && RuntimeServices.ToBool(Model2DAssets.isMorePic)) {
+			if (Model2DAssets.product.Category.Equals(CategoryType.SHOE) && Model2DAssets.isMorePic) {
 				PicInfo picInfo = null;
 				if (product3Object.chartletTexArr.Count == 0) {
                     picInfo = new PicInfo(picId, picName);
@@ -429,7 +426,7 @@ public class TypeCtl : MonoBehaviour
 	{
 		// The flag is set inside the coroutine only after it starts, so two calls in the same
 		// frame can both pass this check.
-		if (Equals(isLoading, false))
+		if (!isLoading)
 			StartCoroutine (loadTexture (url, version, partName, picName));
 	}
 
@@ -498,7 +495,7 @@ public class TypeCtl : MonoBehaviour
 	//贴花
 	public virtual void setTattoo (string url, string tattooName, int x, int y)
 	{
-		if (Equals(isLoading, false))
+		if (!isLoading)
 			StartCoroutine (loadTattoo (url, tattooName, x, y));
 	}
 

@@ -39,7 +39,7 @@ public sealed class App : IDisposable
     public void Open(string productId, string category, string workId = "")
     {
         Do("web ProductWebView uniwebview://changeModel?modelId=" + productId + "&workId=" + workId + "&categoryType=" + category + "&parms=");
-        Assert.True(Host.RunUntil(() => Equals(Model2DAssets.is2DModel, true) && !CameraMove.isLoading, 20));
+        Assert.True(Host.RunUntil(() => Model2DAssets.is2DModel && !CameraMove.isLoading, 20));
     }
 
     /// <summary>A product of the server stand-in made from another's definition and info, with one change.</summary>

@@ -13,7 +13,7 @@ public class PictureTests
         File.WriteAllBytes(path, new Texture2D(w, h).EncodeToPNG());
         app.Do("web CtlWebView uniwebview://callPhotoActivity");
         app.Do("send \"Main Camera\" doneTakePic file://" + path);
-        Assert.True(Host.RunUntil(() => Equals(TypeCtl.isLoading, false), 10));
+        Assert.True(Host.RunUntil(() => !TypeCtl.isLoading, 10));
     }
 
     static Texture2D Placed() { return (Texture2D)Model2DAssets.chartletTexArr[0]; }
@@ -115,7 +115,7 @@ public class PictureTests
             {
                 app.Do("web CtlWebView uniwebview://callPhotoActivity");
                 app.Do("send \"Main Camera\" doneTakeIosPic " + System.Convert.ToBase64String(new Texture2D(300, 200).EncodeToPNG()));
-                Assert.True(Host.RunUntil(() => Equals(TypeCtl.isLoading, false), 10));
+                Assert.True(Host.RunUntil(() => !TypeCtl.isLoading, 10));
             }
             ProductPic o = Model2DAssets.getType3Object();
             Assert.Equal((2, 1, 300, 0.2f), (o.chartletTexArr.Count, o.layerIndex, Entry(1).pic.width, Entry(1).scale));
@@ -132,11 +132,11 @@ public class PictureTests
             app.Clear();
             app.Do("click isMorePicTex");
             app.Do("click 取消");
-            Assert.Equal(false, Model2DAssets.isMorePic);
+            Assert.False(Model2DAssets.isMorePic);
             app.Do("click isMorePicTex");
             app.Do("click 使用");
             Assert.True(app.WaitFor("加载完毕"));
-            Assert.Equal(true, Model2DAssets.isMorePic);
+            Assert.True(Model2DAssets.isMorePic);
 
             // The picture is kept in the object's own entry, not the shared list.
             TakePic(app, "photo.png", 1200, 900);

@@ -21,7 +21,7 @@ public class SaveShareTests
         {
             app.Do("click isMorePicTex");
             app.Do("click 使用");
-            Assert.True(Host.RunUntil(() => Equals(Model2DAssets.is2DModel, true) && !CameraMove.isLoading && Equals(Model2DAssets.isMorePic, true), 20));
+            Assert.True(Host.RunUntil(() => Model2DAssets.is2DModel && !CameraMove.isLoading && Model2DAssets.isMorePic, 20));
         }
         File.WriteAllBytes(app.Data + "/photo.png", new Texture2D(300, 200).EncodeToPNG());
         PictureAndPreview(app);
@@ -32,7 +32,7 @@ public class SaveShareTests
     {
         app.Do("web CtlWebView uniwebview://callPhotoActivity");
         app.Do("send \"Main Camera\" doneTakePic file://" + app.Data + "/photo.png");
-        Assert.True(Host.RunUntil(() => Equals(TypeCtl.isLoading, false), 10));
+        Assert.True(Host.RunUntil(() => !TypeCtl.isLoading, 10));
         app.Do("web CtlWebView uniwebview://showPreview?param=");
         Assert.True(app.WaitFor("previewwork.html"));
         app.Clear();
