@@ -968,7 +968,6 @@ public class Model2DAssets
     /// </summary>
     public static void setDefaultUV(ProductPic @object)
     {
-        bool isEmptyIsAllow = true;
         //frontLayer 左中内短纹理资源
         var tempSpr = getSpriteByAssets(@object, "S2");
         PicInfo picInfo = null;
@@ -981,7 +980,7 @@ public class Model2DAssets
                     picInfo = @object.chartletTexArr[0] as PicInfo;
                 }
                 // Shoe pictures are only placed when entry 0 exists and is not marked empty.
-                if (picInfo != null && picInfo.isEmpty != isEmptyIsAllow)
+                if (picInfo != null && !picInfo.isEmpty)
                 {
                     picInfo.uvX = tempSpr.textureRect.x / 800.0f;
                     picInfo.uvY = tempSpr.textureRect.y / 800.0f;
@@ -1301,13 +1300,12 @@ public class Model2DAssets
     /// </summary>
     public static PicInfo getPicInfo(ProductPic @object)
     {
-        var isEmptyIsAllow = true;
         if (@object.chartletTexArr.Count > 0)
         {
             // Returns the entry at layerIndex only when it is not marked empty; an empty list or
             // empty slot gives null.
             var picInfo = @object.chartletTexArr[@object.layerIndex] as PicInfo;
-            if (picInfo.isEmpty != isEmptyIsAllow)
+            if (!picInfo.isEmpty)
             {
                 return picInfo;
             }

@@ -292,7 +292,6 @@ public class SendData : MonoBehaviour{
 	/// </summary>
 	public virtual void test(
 	){
-		bool booleanTrue = true;
 		//录入图片信息
 		System.Collections.ArrayList layerList = Model2DAssets.product.getLayerList();
 		ProductLayer layer = null;
@@ -310,7 +309,7 @@ public class SendData : MonoBehaviour{
 			if(Model2DAssets.product.Category.Equals(CategoryType.SHOE) && tempObj.chartletTexArr.Count>0){
 				//默认只有一张图片
 				picInfoTmp  = tempObj.chartletTexArr[0] as PicInfo;
-				if(picInfoTmp.isEmpty != booleanTrue){
+				if(!picInfoTmp.isEmpty){
 					// The image's shorter side sets the scale. For example, with imageSizeLimit
 					// 400, a 200×300 picture, scale 1 and limitScale 1, aVal =
 					// 1/(400/200*1.5384616) ≈ 0.325. The int width or height divides
@@ -340,13 +339,12 @@ public class SendData : MonoBehaviour{
 	/// </summary>
 	public virtual IEnumerator sendData( string jsonData, string id ){
 		WWWForm form = null;
-		bool booleanTrue = true;
 		bool isError = false;
 		JsonData json = JsonMapper.ToObject(jsonData);
 		// When the work is already saved, the save succeeds at once without posting again.
-		if(action.Equals("doSave") && Model2DAssets.isSave == booleanTrue)	GameObject.Find(productWebViewShowName).SendMessage("doSaveSuccess",string.Empty);
-		if(action.Equals("openShare") && Model2DAssets.isSave == booleanTrue)	GameObject.Find(productWebViewShowName).SendMessage("openShareClose",string.Empty);
-		if(Model2DAssets.isSave != booleanTrue){
+		if(action.Equals("doSave") && Model2DAssets.isSave)	GameObject.Find(productWebViewShowName).SendMessage("doSaveSuccess",string.Empty);
+		if(action.Equals("openShare") && Model2DAssets.isSave)	GameObject.Find(productWebViewShowName).SendMessage("openShareClose",string.Empty);
+		if(!Model2DAssets.isSave){
 			try{
 				UnityEngine.Debug.Log("执行 保存事件");
 				isReadyToSend = false;
@@ -500,7 +498,7 @@ public class SendData : MonoBehaviour{
 						if(tempObj.chartletTexArr.Count>0){
 							//默认只有一张图片
 							picInfoTmp  = tempObj.chartletTexArr[0] as PicInfo;
-							if(picInfoTmp.isEmpty != booleanTrue){
+							if(!picInfoTmp.isEmpty){
 								picid = picInfoTmp.picId;
 								if(picid.Equals("fromUser")){
 									texTmp = picInfoTmp.pic;
@@ -532,7 +530,7 @@ public class SendData : MonoBehaviour{
 							int piccount = imageSettingConut;
 							for(int m = 0;m<tempObj.chartletTexArr.Count;m++){
 								picInfoTmp  = tempObj.chartletTexArr[m] as PicInfo;
-								if(picInfoTmp.isEmpty != booleanTrue){
+								if(!picInfoTmp.isEmpty){
 									picid = picInfoTmp.picId;
 									if(picid.Equals("fromUser")){
 										picid = getPicId(picInfoTmp.pic,json["userid"].ToString(),picInfoTmp.picName);
@@ -609,7 +607,7 @@ public class SendData : MonoBehaviour{
 				UnityEngine.Debug.Log(e);
 				isError = true;
 			}
-			if(isError != booleanTrue){
+			if(!isError){
 				// The imgType, sizeID and sizeCounter query parameters are sent empty.
 				WWW getData = new WWW(ValnorixInfo.upDataUrl + "?id=" + id + "&imgType=" + "&sizeID=" + "&sizeCounter=",form);
 				yield return getData;
@@ -633,7 +631,7 @@ public class SendData : MonoBehaviour{
 				}
 			}
 		}
-		if(isError != booleanTrue){
+		if(!isError){
 			if(action.Equals("doAddToCart")){
 				// The cart step runs only with a work id from this save. An empty id reports a
 				// cart error.
@@ -659,13 +657,12 @@ public class SendData : MonoBehaviour{
 	/// </summary>
 	public virtual IEnumerator sendToLibrary( string jsonData ){
 		string id = null;
-		bool booleanTrue = true;
 		isReadyToSend = false;
 		// Waits two end-of-frame points, presumably so the snapshots are ready before they are
 		// encoded.
 		yield return new WaitForEndOfFrame();
 		yield return new WaitForEndOfFrame();
-		if(Model2DAssets.isSave != booleanTrue){
+		if(!Model2DAssets.isSave){
 			UnityEngine.Debug.Log("sendToLibrary");
 			result = "sending";
 			Model2DAssets.product.saveMode = DataSenderAction.SAVE_TO_LIBRARY;

@@ -165,15 +165,13 @@ public class TypeCtl : MonoBehaviour
 	// Jeans keep each picture in an entry of the type-3 object's own list, shown at its layerIndex.
 	public virtual void setJeansPic (ProductPic product3Object, string picId, string picName, Texture2D pic)
 	{
-        bool self = true;
                 PicInfo picInfo = new PicInfo(picId, picName);
-                int jeansChartletTexIndex = 0;
-                jeansChartletTexIndex = product3Object.chartletTexArr.Count;
+                int jeansChartletTexIndex = product3Object.chartletTexArr.Count;
 				for (int i = 0; i < product3Object.chartletTexArr.Count; i++) {
                     PicInfo picInfoTmp = product3Object.chartletTexArr[i] as PicInfo;
 					// The last empty entry found wins, and it is reused in place; with no empty
 					// entry the index stays at Count and a new entry is appended.
-					if (picInfoTmp != null && picInfoTmp.isEmpty == self) {
+					if (picInfoTmp != null && picInfoTmp.isEmpty) {
 						jeansChartletTexIndex = i;
 						picInfoTmp.picId = picId;
 						picInfoTmp.picName = picName;
