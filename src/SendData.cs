@@ -26,10 +26,6 @@ public class SendData : MonoBehaviour{
 
 	private string productWebViewShowName;
 
-	public SendData (
-	){
-	}
-
 	public virtual void setCtlWebViewShowName (string name ){
 		ctlWebViewShowName = name;
 	}
@@ -687,9 +683,5 @@ public class SendData : MonoBehaviour{
 				yield return new WaitForEndOfFrame();
 		}
 		StartCoroutine_Auto(sendData(jsonData,id) );
-	}
-
-	public virtual void Main (
-	){
 	}
 }
