@@ -140,7 +140,7 @@ public class Model2DAssets
                 // Fallback path when no bundle sprite matches: the folder is the name's text
                 // before its first underscore, so "P1_L2_O3_M4_S2" is read from
                 // cache/model/P1/P1_L2_O3_M4_S2.png under persistentDataPath.
-                string file = Application.persistentDataPath + "/cache/model/" + name.Split("_"[0])[0] + "/" + name + ".png";
+                string file = Application.persistentDataPath + "/cache/model/" + name.Split('_')[0] + "/" + name + ".png";
                 // The 520x520 size is only a placeholder; LoadImage resizes the texture to the
                 // size of the PNG it reads.
                 Texture2D temp =  new Texture2D(520,520);
@@ -576,7 +576,7 @@ public class Model2DAssets
                 // The factor is the clip rectangle width over the picture width of the matching
                 // ImageSetting; a picture width of 0 would make this infinite or fail, depending
                 // on the field types.
-                return (double)(imageSettingItem.getClipRectWidth() / imageSettingItem.getPicWidth());
+                return imageSettingItem.getClipRectWidth() / imageSettingItem.getPicWidth();
             }
         }
         // 0 means no setting matches this layer; callers treat 0 as "do not scale".
@@ -1096,7 +1096,7 @@ public class Model2DAssets
         // A set id without "-" gives index 0; "X-2" gives 1, because the part after the dash
         // counts from 1. Other shapes also give 0, and a non-numeric second part makes int.Parse
         // throw.
-        var setIds = setId.Split("-"[0]);
+        var setIds = setId.Split('-');
         if (setIds.Length == 1)
         {
             return 0;
@@ -1178,7 +1178,7 @@ public class Model2DAssets
         var filelist = Directory.GetFiles(path);
         for (var i = 0; i < filelist.Length; i++)
         {
-            var filenameTemp = filelist[i].Split("/"[0]);
+            var filenameTemp = filelist[i].Split('/');
             // The file name is taken after the last "/" and must equal the model name plus
             // ".unity3d".
             if (filenameTemp[filenameTemp.Length - 1].Equals(fileName + ".unity3d"))

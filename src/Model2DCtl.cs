@@ -574,7 +574,7 @@ public class Model2DCtl : MonoBehaviour
 			System.Xml.XmlNodeList xNodeList = xRootNode.ChildNodes;
 			for (start = 0; start < xNodeList.Count; start ++)
 			{
-				System.Xml.XmlNode option = xNodeList[System.Convert.ToInt32(start)];
+				System.Xml.XmlNode option = xNodeList[start];
 				// Text and comment nodes are skipped; only elements become settings.
 				if (option.NodeType == System.Xml.XmlNodeType.Element)
 				{
@@ -592,7 +592,7 @@ public class Model2DCtl : MonoBehaviour
 					System.Xml.XmlNodeList xxNodeList = xe.ChildNodes;
 					for (end = 0; end < xxNodeList.Count; end ++)
 					{
-						System.Xml.XmlNode xxOption = xxNodeList[System.Convert.ToInt32(end)];
+						System.Xml.XmlNode xxOption = xxNodeList[end];
 						System.Xml.XmlElement xxe = xxOption as System.Xml.XmlElement;
 						if (xxOption.NodeType == System.Xml.XmlNodeType.Element)
 						{
@@ -908,7 +908,7 @@ public class Model2DCtl : MonoBehaviour
 				System.Xml.XmlNodeList xNodeList1 = xRootNode1.ChildNodes;
 				for (int ii = 0; ii < xNodeList1.Count; ii ++)
 				{
-					System.Xml.XmlNode option = xNodeList1[System.Convert.ToInt32(ii)];
+					System.Xml.XmlNode option = xNodeList1[ii];
 					if (option.NodeType == System.Xml.XmlNodeType.Element)
 					{
 						System.Xml.XmlElement xe1 = option as System.Xml.XmlElement;
@@ -935,7 +935,7 @@ public class Model2DCtl : MonoBehaviour
 				System.Xml.XmlNodeList xNodeList = xRootNode.ChildNodes;
 				for (int i = 0; i < xNodeList.Count; i ++)
 				{
-					System.Xml.XmlNode option = xNodeList[System.Convert.ToInt32(i)];
+					System.Xml.XmlNode option = xNodeList[i];
 					if (option.NodeType == System.Xml.XmlNodeType.Element)
 					{
 						System.Xml.XmlElement xe = option as System.Xml.XmlElement;
@@ -967,7 +967,7 @@ public class Model2DCtl : MonoBehaviour
 							System.Xml.XmlNodeList xNodeList1 = xe.ChildNodes;
 							for (int j = 0; j < xNodeList1.Count; j ++)
 							{
-								System.Xml.XmlNode option1 = xNodeList1[System.Convert.ToInt32(j)];
+								System.Xml.XmlNode option1 = xNodeList1[j];
 								// Each child is cast to an element without a type check, so only
 								// element children are expected inside ColorSet and ImageSetting.
 								System.Xml.XmlElement xe1 = option1 as System.Xml.XmlElement;
@@ -983,7 +983,7 @@ public class Model2DCtl : MonoBehaviour
 							System.Xml.XmlNodeList xNodeList1 = xe.ChildNodes;
 							for (int j = 0; j < xNodeList1.Count; j ++)
 							{
-								System.Xml.XmlNode option1 = xNodeList1[System.Convert.ToInt32(j)];
+								System.Xml.XmlNode option1 = xNodeList1[j];
 								System.Xml.XmlElement xe1 = option1 as System.Xml.XmlElement;
 								string tId = xe1.GetAttribute("id");
 								string picUrl = xe1.GetAttribute("url");
@@ -2246,7 +2246,7 @@ public class Model2DCtl : MonoBehaviour
 							// parm so the shader knows how many decals to draw.
 							model.renderer.sharedMaterial.SetFloat ("parm", 0);
 							if (Model2DAssets.product.Category.Equals(CategoryType.JEANS))
-								model.renderer.sharedMaterial.SetFloat ("parm", (float)(Model2DAssets.getPicCount(ppic)));
+								model.renderer.sharedMaterial.SetFloat ("parm", Model2DAssets.getPicCount(ppic));
 						}
 						
 						if (model != null && texs != null)

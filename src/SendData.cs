@@ -97,7 +97,7 @@ public class SendData : MonoBehaviour{
 			string content = reader1.ReadToEnd();
 			reader1.Close();
 			stream1.Close();
-			if(Equals(content, null) || content.Equals(string.Empty))		return null;
+			if(content == null || content.Equals(string.Empty))		return null;
 			System.DateTime dateTime2 = System.DateTime.Now;  
 			// Logs the round trip in whole milliseconds.
 			UnityEngine.Debug.Log(Convert.ToInt32((dateTime2 - dateTime1).TotalMilliseconds).ToString());
@@ -125,7 +125,7 @@ public class SendData : MonoBehaviour{
 			byte[] shotTmp = productShotImg.img.EncodeToPNG();
 			string data = HttpPost(ValnorixInfo.upProductShotImageUrl + "?counter=" + counter + "&id=" + id,shotTmp);
 			UnityEngine.Debug.Log(data);
-			if(!Equals(data, null)){
+			if(data != null){
 				if(data.Equals("error")){
 					isReadyToSend = true;
 					return false;
@@ -162,7 +162,7 @@ public class SendData : MonoBehaviour{
 		// Sends the overall reference image to the same endpoint as the shots but without a
 		// counter, so the same id groups it with the shots.
 		string data = HttpPost(ValnorixInfo.upProductShotImageUrl + "?id=" + id,Model2DAssets.product.productRefImg.img.EncodeToPNG());
-		if(!Equals(data, null)){
+		if(data != null){
 			if(data.Equals("error")){
 				isReadyToSend = true;
 				return false;
@@ -201,7 +201,7 @@ public class SendData : MonoBehaviour{
 	/// </summary>
 	public virtual string getPicId(Texture2D texTmp, string userId, string picName ){
 		try{
-			if(!Equals(texTmp, null)){
+			if(texTmp != null){
 				string data = HttpPost(ValnorixInfo.uploadImageUrl + "?userid=" + userId + "&clienttype=1&imgtypeid=114&ispublic=true&imgextension=" + picName.Split(new char[]{'.'})[1] + "&imgname=" + picName.Split(new char[]{'.'})[0],texTmp.EncodeToPNG());
 				JsonData json = JsonMapper.ToObject(data);
 				if(json["Code"].ToString().Equals("0")){
@@ -233,7 +233,7 @@ public class SendData : MonoBehaviour{
 		formCart.AddField("Sex",int.Parse(sex));
 		WWW getCartData = new WWW(ValnorixInfo.addToShopCartUrl + "?userid=" + userid,formCart);
 		yield return getCartData;
-		if(!Equals(getCartData.error, null) ){
+		if(getCartData.error != null ){
 			UnityEngine.Debug.Log(getCartData.error);
 			GameObject.Find(productWebViewShowName).SendMessage("doAddShopCartError",string.Empty);
 			isReadyToSend = true;
@@ -250,7 +250,7 @@ public class SendData : MonoBehaviour{
 	public virtual bool upIcon( Texture2D tex ){
 		isReadyToSend = false;
 		string data = HttpPost(ValnorixInfo.uploadUserIcon + "?imgext=png&userid=" + Model2DAssets.upIconUserId, tex.EncodeToPNG());
-		if(!Equals(data, null)){
+		if(data != null){
 			if(data.Equals("error")){
 				GameObject.Find(productWebViewShowName).SendMessage("doUpIconError",string.Empty);
 				UnityEngine.Debug.Log("upIcon 异常");
@@ -310,8 +310,8 @@ public class SendData : MonoBehaviour{
 					// 400, a 200×300 picture, scale 1 and limitScale 1, aVal =
 					// 1/(400/200*1.5384616) ≈ 0.325. The int width or height divides
 					// imageSizeLimit, so if both are integers the result is truncated.
-					if(picInfoTmp.pic.width<picInfoTmp.pic.height)	aVal = picInfoTmp.scale * picInfoTmp.limitScale/(Model2DAssets.imageSizeLimit/picInfoTmp.pic.width*(float)(1.5384616));
-					else aVal = picInfoTmp.scale * picInfoTmp.limitScale/(Model2DAssets.imageSizeLimit/picInfoTmp.pic.height*(float)(1.5384616));
+					if(picInfoTmp.pic.width<picInfoTmp.pic.height)	aVal = picInfoTmp.scale * picInfoTmp.limitScale/(Model2DAssets.imageSizeLimit/picInfoTmp.pic.width*1.5384616f);
+					else aVal = picInfoTmp.scale * picInfoTmp.limitScale/(Model2DAssets.imageSizeLimit/picInfoTmp.pic.height*1.5384616f);
 					bVal = aVal;
 					// The 0.65 factor applied to the 800 base gives a 520-unit canvas. For
 					// example, uvX 0.5 gives txVal 260.
@@ -368,13 +368,13 @@ public class SendData : MonoBehaviour{
 					form.AddField("param"+(i+1),json["param"+(i+1)].ToString());
 				for(i=0;i<Model2DAssets.product.productShotImgList.Count;i++){
 					ProductShotImg productShotImg = (Model2DAssets.product.productShotImgList[i] as ProductShotImg);
-					if(!Equals(productShotImg.returnClientStr, null))	form.AddField("flashsubmitworkimgs_"+i,productShotImg.returnClientStr);
+					if(productShotImg.returnClientStr != null)	form.AddField("flashsubmitworkimgs_"+i,productShotImg.returnClientStr);
 					else UnityEngine.Debug.Log("上传的flashsubmitworkimgs图片没有收到服务器的反馈信息");
 				}
 				if(Model2DAssets.imageSettingList.Count > 0){
 					// The reference image takes the slot index right after the last shot. With 3
 					// shots it is flashsubmitworkimgs_3.
-					if(!Equals(Model2DAssets.product.productRefImg.returnClientStr, null))	form.AddField("flashsubmitworkimgs_" + Model2DAssets.product.productShotImgList.Count,Model2DAssets.product.productRefImg.returnClientStr);
+					if(Model2DAssets.product.productRefImg.returnClientStr != null)	form.AddField("flashsubmitworkimgs_" + Model2DAssets.product.productShotImgList.Count,Model2DAssets.product.productRefImg.returnClientStr);
 					else UnityEngine.Debug.Log("上传的整体预览图片没有收到服务器的反馈信息");
 				}
 				//录入单部件信息
@@ -393,7 +393,7 @@ public class SendData : MonoBehaviour{
 						// Types 1, 3 and 4 are parts, which are sent once per object id and
 						// numbered from 1 as objID_n. Type 2 is a signature.
 						if(Object.getType().Equals("1") || Object.getType().Equals("3") || Object.getType().Equals("4")){
-							if(Equals(Object.getSendToServer(),null)){
+							if(Object.getSendToServer() == null){
 								bool isIn = false;
 								for(k=0;k<tempList.Count;k++){
 									if(tempList[k].Equals(Object.getObjectId())){
@@ -479,7 +479,7 @@ public class SendData : MonoBehaviour{
 					ProductPic tempObj = Model2DAssets.findObject3ByLayerId(layerId);
 					// isError is set here, but the next line still dereferences tempObj, which
 					// throws into the catch. That catch also sets isError.
-					if(Equals(tempObj, null)){
+					if(tempObj == null){
 						UnityEngine.Debug.Log("获取不到裁片对应object数据");
 						isError = true;
 					}
@@ -503,8 +503,8 @@ public class SendData : MonoBehaviour{
 								}
 								form.AddField("imageId_"+(i+1),picid);
 								UnityEngine.Debug.Log("picid="+picid);
-								if(picInfoTmp.pic.width<picInfoTmp.pic.height)	aVal = picInfoTmp.scale * picInfoTmp.limitScale/(Model2DAssets.imageSizeLimit/picInfoTmp.pic.width*(float)(1.5384616));
-								else aVal = picInfoTmp.scale * picInfoTmp.limitScale/(Model2DAssets.imageSizeLimit/picInfoTmp.pic.height*(float)(1.5384616));
+								if(picInfoTmp.pic.width<picInfoTmp.pic.height)	aVal = picInfoTmp.scale * picInfoTmp.limitScale/(Model2DAssets.imageSizeLimit/picInfoTmp.pic.width*1.5384616f);
+								else aVal = picInfoTmp.scale * picInfoTmp.limitScale/(Model2DAssets.imageSizeLimit/picInfoTmp.pic.height*1.5384616f);
 								dVal = aVal;
 								txVal =  picInfoTmp.uvX * 800 * 0.65f;
 								double TexHeight = picInfoTmp.pic.height * picInfoTmp.limitScale * picInfoTmp.scale;
@@ -535,8 +535,8 @@ public class SendData : MonoBehaviour{
 									piccount++;
 									form.AddField("imageId_"+piccount,picid);
 									UnityEngine.Debug.Log("picid="+picid);
-									if(picInfoTmp.pic.width<picInfoTmp.pic.height)	aVal = picInfoTmp.scale * picInfoTmp.limitScale/(Model2DAssets.imageSizeLimit/picInfoTmp.pic.width*(float)(1.5384616));
-									else aVal = picInfoTmp.scale * picInfoTmp.limitScale/(Model2DAssets.imageSizeLimit/picInfoTmp.pic.height*(float)(1.5384616));
+									if(picInfoTmp.pic.width<picInfoTmp.pic.height)	aVal = picInfoTmp.scale * picInfoTmp.limitScale/(Model2DAssets.imageSizeLimit/picInfoTmp.pic.width*1.5384616f);
+									else aVal = picInfoTmp.scale * picInfoTmp.limitScale/(Model2DAssets.imageSizeLimit/picInfoTmp.pic.height*1.5384616f);
 									dVal = aVal;
 									txVal =  picInfoTmp.uvX * 800 * 0.65f;
 									double TexHeight = picInfoTmp.pic.height * picInfoTmp.limitScale * picInfoTmp.scale;
@@ -572,10 +572,10 @@ public class SendData : MonoBehaviour{
 								objectList = layer.getObjectList();
 								for(j=0; j<objectList.Count; j++){
 									Object = objectList[j] as ProductPic;
-									if(!Equals(Object.getEditLayerID(),null) && Object.getEditLayerID().Equals(layerId)){
+									if(Object.getEditLayerID() != null && Object.getEditLayerID().Equals(layerId)){
 										UnityEngine.Debug.Log("picWidth:" +Object.picWidth+ " picHeiht:" +Object.picHeight);
-										if(Object.picWidth<Object.picHeight)	aVal = Object.scale * Object.limitScale/(Model2DAssets.imageSizeLimit/Object.picWidth*(float)(1.5384616));
-										else aVal = Object.scale * Object.limitScale/(Model2DAssets.imageSizeLimit/Object.picHeight*(float)(1.5384616));
+										if(Object.picWidth<Object.picHeight)	aVal = Object.scale * Object.limitScale/(Model2DAssets.imageSizeLimit/Object.picWidth*1.5384616f);
+										else aVal = Object.scale * Object.limitScale/(Model2DAssets.imageSizeLimit/Object.picHeight*1.5384616f);
 										dVal = aVal;
 										txVal =  Object.uvX * 800 * 0.65f;
 										double TexHeight = Object.picHeight * Object.limitScale * Object.scale;
@@ -608,7 +608,7 @@ public class SendData : MonoBehaviour{
 				WWW getData = new WWW(ValnorixInfo.upDataUrl + "?id=" + id + "&imgType=" + "&sizeID=" + "&sizeCounter=",form);
 				yield return getData;
 				workIdTmp = string.Empty;
-				if(!Equals(getData.error, null) ){
+				if(getData.error != null ){
 					UnityEngine.Debug.Log(getData.error);
 					isError = true;
 				}else {

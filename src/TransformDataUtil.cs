@@ -68,7 +68,7 @@ public class TransformDataUtil
 	private static double[] place(TransformData data, double width, double height, double limitScale, double scale)
 	{
 		if (limitScale != 0)
-			scale = data.a * (Model2DAssets.imageSizeLimit / Math.Min(width, height) * (float)(1.5384616)) / limitScale;
+			scale = data.a * (Model2DAssets.imageSizeLimit / Math.Min(width, height) * 1.5384616f) / limitScale;
 		double uvY = (800 - height * limitScale * scale - data.ty / 0.65f) / 800;
 		return new double[]{data.tx / (800 * 0.65f), uvY, scale};
 	}

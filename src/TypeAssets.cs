@@ -18,7 +18,7 @@ public class TypeAssets
         Directory.CreateDirectory(path);
         string[] files = Directory.GetFiles(path);
         for (int index = 0; index < files.Length; index++)
-            if (files[index].Split("/"[0])[((System.Array)files[index].Split("/"[0])).Length - 1].Equals(fileName))
+            if (files[index].Split('/')[files[index].Split('/').Length - 1].Equals(fileName))
                 return true;
         return false;
     }
@@ -54,7 +54,7 @@ public class TypeAssets
     {
         string[] files = Directory.GetFiles(UnityEngine.Application.persistentDataPath + "/cache/pic/");
         // The cache holds at most 20 pictures.
-        if (((System.Array)files).Length < 20)
+        if (files.Length < 20)
             return false;
         else
             return true;

@@ -39,7 +39,7 @@ public class XMLNode : Boo.Lang.Hash
 	[NotRenamed]
 	private object GetObject(string path)
 	{
-		string[] pathParts = path.Split (">"[0]);
+		string[] pathParts = path.Split ('>');
 		XMLNode child = this;
 		XMLNodeList returnArray=null;
 		bool arrayFlag =false;
