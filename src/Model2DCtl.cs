@@ -633,20 +633,20 @@ public class Model2DCtl : MonoBehaviour
 					// Only outside, inside, front and back layers get a mask rect; the left layers
 					// are kept in the list without one.
 					if (name.Equals("outsideLayer"))
-						Model2DAssets.setMaskRect(imageSetting, "OUTSIDE");
+						Model2DAssets.setMaskRect(imageSetting, ShoeData.OUTSIDE);
 					else
 					if (name.Equals("insideLayer"))
-						Model2DAssets.setMaskRect(imageSetting, "INSIDE");
+						Model2DAssets.setMaskRect(imageSetting, ShoeData.INSIDE);
 					else
 					if (name.Equals("leftOutsideLayer") || name.Equals("leftInsideLayer"))
 					{
 					}
 					else
 					if (name.Equals("frontLayer"))
-						Model2DAssets.setMaskRect(imageSetting, "FRONT");
+						Model2DAssets.setMaskRect(imageSetting, ShoeData.FRONT);
 					else
 					if (name.Equals("backLayer"))
-						Model2DAssets.setMaskRect(imageSetting, "BACK");
+						Model2DAssets.setMaskRect(imageSetting, ShoeData.BACK);
 					
 					
 					Model2DAssets.imageSettingList.Add(imageSetting);

@@ -75,12 +75,12 @@ public class SpriteText
 
         // Angle from the label's centre towards its corner, offset by the product rotation, so the
         // stored position is moved from the corner to the centre below.
-        double rot2 = signProductPic.getRotationZ() + 90f + 90f - UnityEngine.Mathf.Asin((float)(width / 2f / r)) / 3.1415927f * 180f;
+        double rot2 = signProductPic.getRotationZ() + 90f + 90f - UnityEngine.Mathf.Asin((float)(width / 2f / r)) / UnityEngine.Mathf.PI * 180f;
 
         if (r > 0)
         {
-            texPosX += r * UnityEngine.Mathf.Sin((float)(rot2 * 3.1415927f / 180f));
-            texPosY += 0 - r * UnityEngine.Mathf.Cos((float)(rot2 * 3.1415927f / 180f));
+            texPosX += r * UnityEngine.Mathf.Sin((float)(rot2 * UnityEngine.Mathf.PI / 180f));
+            texPosY += 0 - r * UnityEngine.Mathf.Cos((float)(rot2 * UnityEngine.Mathf.PI / 180f));
         }
 
         // Previous labels for this picture are destroyed first, so only one label from this call
