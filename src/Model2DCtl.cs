@@ -1624,8 +1624,8 @@ public class Model2DCtl : MonoBehaviour
 		if (CreateLayerPic.isLoading)
 			return false;
 		
-		bool flag1 = false;
-		bool flag2 = false;
+		bool isXInRange = false;
+		bool isYInRange = false;
 
 		
 		double downValue = 0;
@@ -1664,15 +1664,15 @@ public class Model2DCtl : MonoBehaviour
 					{
 						if (!isJustLimit)
 							pPicInfo.uvY = (float)(pPicInfo.uvY + posY / (800 * (pObject.rect.height / 800)));
-						// flag2 counts the Y axis as in range even when isJustLimit leaves uvY
+						// isYInRange counts the Y axis as in range even when isJustLimit leaves uvY
 						// unchanged.
-						flag2 = true;
+						isYInRange = true;
 					}
 					if (pPicInfo.uvX * 800 * (pObject.rect.width / 800) + posX >= -rightValue && pPicInfo.uvX * 800 * (pObject.rect.width / 800) + posX <= leftValue)
 					{
 						if (!isJustLimit)
 							pPicInfo.uvX = (float)(pPicInfo.uvX + posX / (800 * (pObject.rect.width / 800)));
-						flag1 = true;
+						isXInRange = true;
 					}
 				}
 			}
@@ -1704,13 +1704,13 @@ public class Model2DCtl : MonoBehaviour
 							{
 								if (!isJustLimit)
 									pPicInfo.uvY = (float)(pPicInfo.uvY + posY / (800 * (pObject.rect.height / 800)));
-								flag2 = true;
+								isYInRange = true;
 							}
 							if (pPicInfo.uvX * 800 * (pObject.rect.width / 800) + posX >= -rightValue && pPicInfo.uvX * 800 * (pObject.rect.width / 800) + posX <= leftValue)
 							{
 								if (!isJustLimit)
 									pPicInfo.uvX = (float)(pPicInfo.uvX + posX / (800 * (pObject.rect.width / 800)));
-								flag1 = true;
+								isXInRange = true;
 							}
 					}
 						else if (min_x * pPicInfo.scale * (pObject.rect.width / 800) >= pObject.spriteRect.width && min_y * pPicInfo.scale * (pObject.rect.height / 800) < pObject.spriteRect.height)
@@ -1721,13 +1721,13 @@ public class Model2DCtl : MonoBehaviour
 							{
 								if (!isJustLimit)
 									pPicInfo.uvY = (float)(pPicInfo.uvY + posY / (800 * (pObject.rect.height / 800)));
-								flag2 = true;
+								isYInRange = true;
 							}
 							if (pPicInfo.uvX * 800 * (pObject.rect.width / 800) + posX >= -rightValue && pPicInfo.uvX * 800 * (pObject.rect.width / 800) + posX <= leftValue)
 							{
 								if (!isJustLimit)
 									pPicInfo.uvX = (float)(pPicInfo.uvX + posX / (800 * (pObject.rect.width / 800)));
-								flag1 = true;
+								isXInRange = true;
 							}
 						}
 						else if (min_x * pPicInfo.scale * (pObject.rect.width / 800) < pObject.spriteRect.width && min_y * pPicInfo.scale * (pObject.rect.height / 800) >= pObject.spriteRect.height)
@@ -1736,13 +1736,13 @@ public class Model2DCtl : MonoBehaviour
 							{
 								if (!isJustLimit)
 									pPicInfo.uvY = (float)(pPicInfo.uvY + posY / (800 * (pObject.rect.height / 800)));
-								flag2 = true;
+								isYInRange = true;
 							}
 							if (pPicInfo.uvX * 800 * (pObject.rect.width / 800) + posX <= -rightValue && pPicInfo.uvX * 800 * (pObject.rect.width / 800) + posX >= leftValue)
 							{
 								if (!isJustLimit)
 									pPicInfo.uvX = (float)(pPicInfo.uvX + posX / (800 * (pObject.rect.width / 800)));
-								flag1 = true;
+								isXInRange = true;
 							}
 						}
 						else
@@ -1751,13 +1751,13 @@ public class Model2DCtl : MonoBehaviour
 							{
 								if (!isJustLimit)
 									pPicInfo.uvY = (float)(pPicInfo.uvY + posY / (800 * (pObject.rect.height / 800)));
-								flag2 = true;
+								isYInRange = true;
 							}
 							if (pPicInfo.uvX * 800 * (pObject.rect.width / 800) + posX <= -rightValue && pPicInfo.uvX * 800 * (pObject.rect.width / 800) + posX >= leftValue)
 							{
 								if (!isJustLimit)
 									pPicInfo.uvX = (float)(pPicInfo.uvX + posX / (800 * (pObject.rect.width / 800)));
-								flag1 = true;
+								isXInRange = true;
 							}
 						}
 				}
@@ -1785,13 +1785,13 @@ public class Model2DCtl : MonoBehaviour
 					{
 						if (!isJustLimit)
 							pObject.uvY = pObject.uvY + posY / (800 * (pObject.rect.height / 800));
-						flag2 = true;
+						isYInRange = true;
 					}
 					if (pObject.uvX * 800 * (pObject.rect.width / 800) + posX >= -rightValue && pObject.uvX * 800 * (pObject.rect.width / 800) + posX <= leftValue)
 					{
 						if (!isJustLimit)
 							pObject.uvX = pObject.uvX + posX / (800 * (pObject.rect.width / 800));
-						flag1 = true;
+						isXInRange = true;
 					}
 				}
 				else if (min_x * pObject.scale * (pObject.rect.width / 800) >= pObject.spriteRect.width && min_y * pObject.scale * (pObject.rect.height / 800) < pObject.spriteRect.height)
@@ -1800,13 +1800,13 @@ public class Model2DCtl : MonoBehaviour
 					{
 						if (!isJustLimit)
 							pObject.uvY = pObject.uvY + posY / (800 * (pObject.rect.height / 800));
-						flag2 = true;
+						isYInRange = true;
 					}
 					if (pObject.uvX * 800 * (pObject.rect.width / 800) + posX >= -rightValue && pObject.uvX * 800 * (pObject.rect.width / 800) + posX <= leftValue)
 					{
 						if (!isJustLimit)
 							pObject.uvX = pObject.uvX + posX / (800 * (pObject.rect.width / 800));
-						flag1 = true;
+						isXInRange = true;
 					}
 				}
 				else if (min_x * pObject.scale * (pObject.rect.width / 800) < pObject.spriteRect.width && min_y * pObject.scale * (pObject.rect.height / 800) >= pObject.spriteRect.height)
@@ -1815,13 +1815,13 @@ public class Model2DCtl : MonoBehaviour
 					{
 						if (!isJustLimit)
 							pObject.uvY = pObject.uvY + posY / (800 * (pObject.rect.height / 800));
-						flag2 = true;
+						isYInRange = true;
 					}
 					if (pObject.uvX * 800 * (pObject.rect.width / 800) + posX <= -rightValue && pObject.uvX * 800 * (pObject.rect.width / 800) + posX >= leftValue)
 					{
 						if (!isJustLimit)
 							pObject.uvX = pObject.uvX + posX / (800 * (pObject.rect.width / 800));
-						flag1 = true;
+						isXInRange = true;
 					}
 				}
 				else
@@ -1830,13 +1830,13 @@ public class Model2DCtl : MonoBehaviour
 					{
 						if (!isJustLimit)
 							pObject.uvY = pObject.uvY + posY / (800 * (pObject.rect.height / 800));
-						flag2 = true;
+						isYInRange = true;
 					}
 					if (pObject.uvX * 800 * (pObject.rect.width / 800) + posX <= -rightValue && pObject.uvX * 800 * (pObject.rect.width / 800) + posX >= leftValue)
 					{
 						if (!isJustLimit)
 							pObject.uvX = pObject.uvX + posX / (800 * (pObject.rect.width / 800));
-						flag1 = true;
+						isXInRange = true;
 					}
 				}
 			}
@@ -1860,13 +1860,13 @@ public class Model2DCtl : MonoBehaviour
 				{
 					if (!isJustLimit)
 						pObject.uvY = pObject.uvY + posY / (800 * (pObject.rect.height / 800));
-					flag2 = true;
+					isYInRange = true;
 				}
 				if (pObject.uvX * 800 * (pObject.rect.width / 800) + posX >= -rightValue && pObject.uvX * 800 * (pObject.rect.width / 800) + posX <= leftValue)
 				{
 					if (!isJustLimit)
 						pObject.uvX = pObject.uvX + posX / (800 * (pObject.rect.width / 800));
-					flag1 = true;
+					isXInRange = true;
 				}
 			}
 			
@@ -1874,7 +1874,7 @@ public class Model2DCtl : MonoBehaviour
 		
 		// A move on one axis may already have been applied when the other axis fails; the result
 		// is still false.
-		if (!(flag1 && flag2))
+		if (!(isXInRange && isYInRange))
 			return false;
 		
 		return true;

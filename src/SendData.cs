@@ -292,7 +292,7 @@ public class SendData : MonoBehaviour{
 		System.Collections.ArrayList layerList = Model2DAssets.product.getLayerList();
 		ProductLayer layer = null;
 		System.Collections.ArrayList objectList = null;
-		ProductPic Object = null;
+		ProductPic productPic = null;
 		int i=0,j=0,k=0;
 		for(i=0;i<Model2DAssets.imageSettingList.Count;i++){
 			ImageSetting imageSetting = Model2DAssets.imageSettingList[i] as ImageSetting;
@@ -384,70 +384,70 @@ public class SendData : MonoBehaviour{
 				ArrayList layerList = Model2DAssets.product.getLayerList();
 				ProductLayer layer = null;
 				ArrayList objectList = null;
-				ProductPic Object = null;
+				ProductPic productPic = null;
 				for(i=0;i<layerList.Count;i++){
 					layer = layerList[i] as ProductLayer;
 					objectList = layer.getObjectList();
 					for(j=0;j<objectList.Count;j++){
-						Object = objectList[j] as ProductPic;
+						productPic = objectList[j] as ProductPic;
 						// Types 1, 3 and 4 are parts, which are sent once per object id and
 						// numbered from 1 as objID_n. Type 2 is a signature.
-						if(Object.getType().Equals("1") || Object.getType().Equals("3") || Object.getType().Equals("4")){
-							if(Object.getSendToServer() == null){
+						if(productPic.getType().Equals("1") || productPic.getType().Equals("3") || productPic.getType().Equals("4")){
+							if(productPic.getSendToServer() == null){
 								bool isIn = false;
 								for(k=0;k<tempList.Count;k++){
-									if(tempList[k].Equals(Object.getObjectId())){
+									if(tempList[k].Equals(productPic.getObjectId())){
 										isIn = true;
 										break;
 									}
 								}
 								if(!isIn){
-									tempList.Add(Object.getObjectId());
+									tempList.Add(productPic.getObjectId());
 									ObjNum++;
-									form.AddField("objID_"+ObjNum,Object.getObjectId());
-									form.AddField("matID_"+ObjNum,Object.getMaterialId());
-									form.AddField("colorID_"+ObjNum,Object.getColorId());
-									form.AddField("setID_"+ObjNum,Object.getSetId());
+									form.AddField("objID_"+ObjNum,productPic.getObjectId());
+									form.AddField("matID_"+ObjNum,productPic.getMaterialId());
+									form.AddField("colorID_"+ObjNum,productPic.getColorId());
+									form.AddField("setID_"+ObjNum,productPic.getSetId());
 								}
 							}
-						}else if(Object.getType().Equals("2")){
+						}else if(productPic.getType().Equals("2")){
 							// A signature on the right fills slot 2 and any other position fills
 							// slot 1.
-							if(Object.getPosition().Equals("right"))	signNum=2;
+							if(productPic.getPosition().Equals("right"))	signNum=2;
 							else signNum=1;
-							form.AddField("signatureSetID_"+signNum,Object.getSetId());
-							form.AddField("signatureMatID_"+signNum,Object.getMaterialId());
-							form.AddField("signatureText_"+signNum,Object.getSign());
-							form.AddField("signaturePosition_"+signNum,Object.getPosition());
-							form.AddField("signatureColorID_"+signNum,Object.signColorId);
+							form.AddField("signatureSetID_"+signNum,productPic.getSetId());
+							form.AddField("signatureMatID_"+signNum,productPic.getMaterialId());
+							form.AddField("signatureText_"+signNum,productPic.getSign());
+							form.AddField("signaturePosition_"+signNum,productPic.getPosition());
+							form.AddField("signatureColorID_"+signNum,productPic.signColorId);
 							UnityEngine.Debug.Log("签名信息:");
-							UnityEngine.Debug.Log("signatureSetID_"+signNum+" = "+Object.getSetId());
-							UnityEngine.Debug.Log("signatureMatID_"+signNum+" = "+Object.getMaterialId());
-							UnityEngine.Debug.Log("signatureText_"+signNum+" = "+Object.getSign());
-							UnityEngine.Debug.Log("signaturePosition_"+signNum+" = "+Object.getPosition());
-							UnityEngine.Debug.Log("signatureColorID_"+signNum+" = "+Object.signColorId);
+							UnityEngine.Debug.Log("signatureSetID_"+signNum+" = "+productPic.getSetId());
+							UnityEngine.Debug.Log("signatureMatID_"+signNum+" = "+productPic.getMaterialId());
+							UnityEngine.Debug.Log("signatureText_"+signNum+" = "+productPic.getSign());
+							UnityEngine.Debug.Log("signaturePosition_"+signNum+" = "+productPic.getPosition());
+							UnityEngine.Debug.Log("signatureColorID_"+signNum+" = "+productPic.signColorId);
 							// With a single signature the same text is mirrored into the other
 							// slot with the opposite position, so both slots are always filled.
 							if(Model2DAssets.isSingleSign()) {
 								UnityEngine.Debug.Log("单签名");
-								if(Object.getPosition().Equals("right"))	signNum=1;
+								if(productPic.getPosition().Equals("right"))	signNum=1;
 								else signNum=2;
-								form.AddField("signatureSetID_"+signNum,Object.getSetId());
-								form.AddField("signatureMatID_"+signNum,Object.getMaterialId());
-								form.AddField("signatureText_"+signNum,Object.getSign());
+								form.AddField("signatureSetID_"+signNum,productPic.getSetId());
+								form.AddField("signatureMatID_"+signNum,productPic.getMaterialId());
+								form.AddField("signatureText_"+signNum,productPic.getSign());
 								UnityEngine.Debug.Log("签名信息:");
-								if(Object.getPosition().Equals("right")){
+								if(productPic.getPosition().Equals("right")){
 									form.AddField("signaturePosition_"+signNum,"left");
 									UnityEngine.Debug.Log("signaturePosition_"+signNum+" = "+"left");
 								}else{
 									form.AddField("signaturePosition_"+signNum,"right");
 									UnityEngine.Debug.Log("signaturePosition_"+signNum+" = "+"right");
 								}
-								form.AddField("signatureColorID_"+signNum,Object.signColorId);
-								UnityEngine.Debug.Log("signatureSetID_"+signNum+" = "+Object.getSetId());
-								UnityEngine.Debug.Log("signatureMatID_"+signNum+" = "+Object.getMaterialId());
-								UnityEngine.Debug.Log("signatureText_"+signNum+" = "+Object.getSign());
-								UnityEngine.Debug.Log("signatureColorID_"+signNum+" = "+Object.signColorId);
+								form.AddField("signatureColorID_"+signNum,productPic.signColorId);
+								UnityEngine.Debug.Log("signatureSetID_"+signNum+" = "+productPic.getSetId());
+								UnityEngine.Debug.Log("signatureMatID_"+signNum+" = "+productPic.getMaterialId());
+								UnityEngine.Debug.Log("signatureText_"+signNum+" = "+productPic.getSign());
+								UnityEngine.Debug.Log("signatureColorID_"+signNum+" = "+productPic.signColorId);
 							}
 						}
 					}
@@ -571,16 +571,16 @@ public class SendData : MonoBehaviour{
 							if(layer.getLayerId().Equals(layerId)){
 								objectList = layer.getObjectList();
 								for(j=0; j<objectList.Count; j++){
-									Object = objectList[j] as ProductPic;
-									if(Object.getEditLayerID() != null && Object.getEditLayerID().Equals(layerId)){
-										UnityEngine.Debug.Log("picWidth:" +Object.picWidth+ " picHeiht:" +Object.picHeight);
-										if(Object.picWidth<Object.picHeight)	aVal = Object.scale * Object.limitScale/(Model2DAssets.imageSizeLimit/Object.picWidth*1.5384616f);
-										else aVal = Object.scale * Object.limitScale/(Model2DAssets.imageSizeLimit/Object.picHeight*1.5384616f);
+									productPic = objectList[j] as ProductPic;
+									if(productPic.getEditLayerID() != null && productPic.getEditLayerID().Equals(layerId)){
+										UnityEngine.Debug.Log("picWidth:" +productPic.picWidth+ " picHeiht:" +productPic.picHeight);
+										if(productPic.picWidth<productPic.picHeight)	aVal = productPic.scale * productPic.limitScale/(Model2DAssets.imageSizeLimit/productPic.picWidth*1.5384616f);
+										else aVal = productPic.scale * productPic.limitScale/(Model2DAssets.imageSizeLimit/productPic.picHeight*1.5384616f);
 										dVal = aVal;
-										txVal =  Object.uvX * 800 * 0.65f;
-										double TexHeight = Object.picHeight * Object.limitScale * Object.scale;
-										if(TexHeight <= 800)	tyVal = (800-TexHeight-Object.uvY*800)*0.65f;
-										else tyVal=(((-1)*(TexHeight-800))-Object.uvY*800)*0.65f;
+										txVal =  productPic.uvX * 800 * 0.65f;
+										double TexHeight = productPic.picHeight * productPic.limitScale * productPic.scale;
+										if(TexHeight <= 800)	tyVal = (800-TexHeight-productPic.uvY*800)*0.65f;
+										else tyVal=(((-1)*(TexHeight-800))-productPic.uvY*800)*0.65f;
 										break;
 									}
 								}
