@@ -1,6 +1,6 @@
 // The host example, standing in for the Unity player: it builds the scene that the Unity scene
-// would hold, sets the engine stand-in's paths, runs the frames and feeds the input commands of
-// JOBS.md, from a file given as argument or standard input. Options: --data DIR (or env
+// would hold, sets the engine stand-in's paths, runs the frames and feeds the input commands the
+// README lists, from a file given as argument or standard input. Options: --data DIR (or env
 // VALNORIX_DATA; default ~/.valnorix), --package DIR (default the package copied beside the player).
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// Jobs 5, 6, 7, 19 and 20: colours and materials of a set, layers and sizes, the signature, the 3D
-// model's loads, the update lists; then the rules they rest on. The sample shoe: L1 shows O3 (S003,
+// Colours and materials of a set, layers and sizes, the signature, the 3D model's loads, the update
+// lists; then the rules they rest on. The sample shoe: L1 shows O3 (S003,
 // type 4), O1 (S001), O2 (S002), O6 (right signature); L2 shows O1, O2 and O7 (left signature).
 using System.Collections;
 using System.Linq;
@@ -97,7 +97,7 @@ public class DesignTests
     {
         using (App app = new App())
         {
-            // Job 19: no model importer here, so the bundle holds no 3D model.
+            // No model importer here, so the bundle holds no 3D model.
             ModelCtl model = (ModelCtl)GameObject.Find("Main Camera").GetComponent("ModelCtl");
             string bundle = App.Server.BaseUrl + "/Server4mobile/model/android/SHOE1/model.unity3d";
             foreach (string url in new[] { bundle + "x", bundle + "x", bundle, bundle + "x" })

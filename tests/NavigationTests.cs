@@ -1,4 +1,4 @@
-// Jobs 15-17: native actions, page navigation, clearing the cache; the start's other branches (no
+// Native actions, page navigation, clearing the cache; the start's other branches (no
 // server, a new apkVersion) and the back button.
 using System.IO;
 using System.Net;

@@ -1,5 +1,5 @@
-// Job 8: the user's picture from the photo activity is resized, scaled and placed, then moved and
-// zoomed within its limits; jeans keep several pictures, shoes may take several.
+// The user's picture from the photo activity is resized, scaled and placed, then moved and zoomed
+// within its limits; jeans keep several pictures, shoes may take several.
 using System.IO;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 9: a preview gives the layer pictures, shots, reference picture and preview files, then
+// A preview gives the layer pictures, shots, reference picture and preview files, then
 // previewwork.html with preCount.
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Rules the jobs rest on: the XML paths Model2DCtl reads, a saved placement read back as SendData
+// Rules the designer rests on: the XML paths Model2DCtl reads, a saved placement read back as SendData
 // wrote it, and the values the model downloader reports.
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// Jobs 10 to 14: save, cart, share, sign-in and avatar through the product page and the server
+// Save, cart, share, sign-in and avatar through the product page and the server
 // stand-in; then the errors the page is told.
 using System.Collections.Generic;
 using System.Collections.Specialized;

@@ -1,4 +1,4 @@
-// Job 1: the first start installs the bundled pages, updates them from the server and shows the
+// The first start installs the bundled pages, updates them from the server and shows the
 // guide; a later start shows web/index.html.
 using System.IO;
 using Xunit;
