@@ -113,9 +113,6 @@ public class SpriteText
         var newVector3 = pixToWorldPos(texWidth, texHeight, texPosX, texPosY);
         UnityEngine.Vector3 position = _gameObject.transform.position;
         position.x = newVector3.x - CameraMove.model2dpos.x;
-        _gameObject.transform.position = position;
-
-        position = _gameObject.transform.position;
         // Position is relative to the 2D model's position, with an extra vertical offset taken
         // from vect.
         position.y = newVector3.y - CameraMove.model2dpos.y + vect.y;
@@ -129,11 +126,7 @@ public class SpriteText
 
         UnityEngine.Vector3 scale = _gameObject.transform.localScale;
         scale.x = (float)texScale;
-        _gameObject.transform.localScale = scale;
-        scale = _gameObject.transform.localScale;
         scale.y = (float)texScale;
-        _gameObject.transform.localScale = scale;
-        scale = _gameObject.transform.localScale;
         scale.z = (float)texScale;
         _gameObject.transform.localScale = scale;
 
