@@ -41,18 +41,18 @@ public class SendData : MonoBehaviour{
 		// doAddToCart, doSave and openShare all run the same upload chain; only the value of
 		// action decides which callbacks fire at the end. A second call before the first finishes
 		// overwrites action for both runs.
-		StartCoroutine_Auto(sendToLibrary(jsonData) );
+		StartCoroutine(sendToLibrary(jsonData) );
 	}
 
 	public virtual void doSave (string jsonData ){
 		action = "doSave";
 		UnityEngine.Debug.Log("doSave");
-		StartCoroutine_Auto(sendToLibrary(jsonData) );
+		StartCoroutine(sendToLibrary(jsonData) );
 	}
 
 	public virtual void openShare( string jsonData ){
 		action = "openShare";
-		StartCoroutine_Auto(sendToLibrary(jsonData) );
+		StartCoroutine(sendToLibrary(jsonData) );
 	}
 
 	public virtual void Start (
@@ -631,7 +631,7 @@ public class SendData : MonoBehaviour{
 			if(action.Equals("doAddToCart")){
 				// The cart step runs only with a work id from this save. An empty id reports a
 				// cart error.
-				if(!workIdTmp.Equals(string.Empty))	StartCoroutine_Auto(addToCart(workIdTmp,json["sizeQuantity_1"].ToString(),json["sizeSize_1"].ToString(),json["sizeID_1"].ToString(),json["sex"].ToString(),json["userid"].ToString()) );
+				if(!workIdTmp.Equals(string.Empty))	StartCoroutine(addToCart(workIdTmp,json["sizeQuantity_1"].ToString(),json["sizeSize_1"].ToString(),json["sizeID_1"].ToString(),json["sex"].ToString(),json["userid"].ToString()) );
 				else GameObject.Find(productWebViewShowName).SendMessage("doAddShopCartError",string.Empty);
 			}
 			if(action.Equals("openShare")){
@@ -682,6 +682,6 @@ public class SendData : MonoBehaviour{
 			while(!isReadyToSend)
 				yield return new WaitForEndOfFrame();
 		}
-		StartCoroutine_Auto(sendData(jsonData,id) );
+		StartCoroutine(sendData(jsonData,id) );
 	}
 }
