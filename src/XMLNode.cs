@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Hash of child names to nodes, node lists or string values, read with paths whose parts are
@@ -49,7 +48,7 @@ public class XMLNode : Boo.Lang.Hash
 			if (arrayFlag)
 			{
 
-				child=(XMLNode)returnArray[UnityBuiltins.parseInt(pathParts[x])];
+				child=(XMLNode)returnArray[int.Parse(pathParts[x])];
 				returnObj=child;
 				arrayFlag=false;
 			}

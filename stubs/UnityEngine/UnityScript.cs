@@ -1,5 +1,5 @@
 // Stand-in for the UnityScript runtime that converted scripts call (Boo.Lang, UnityScript.Lang):
-// Hash, Array, parseInt, the converter's attributes.
+// Hash, Array, the converter's attributes.
 using System;
 using System.Collections;
 
@@ -20,14 +20,5 @@ namespace UnityScript.Lang
 {
     /// <summary>UnityScript's dynamic array.</summary>
     [Serializable]
-    public class Array : ArrayList
-    {
-        public int length { get { return Count; } }
-        public int Push(object value) { return Add(value); }
-    }
-
-    public static class UnityBuiltins
-    {
-        public static int parseInt(string value) { return int.Parse(value); }
-    }
+    public class Array : ArrayList { }
 }
